@@ -1,5 +1,4 @@
-using SelbeRio.Events;
-using SelbeRio.Extension;
+using EduUtils.Events;
 using UnityEngine;
 
 /// <summary>

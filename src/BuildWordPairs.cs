@@ -6,7 +6,6 @@ using EduUtils.Interface;
 using EduUtils.Sound;
 using EduUtils.Visual;
 using UnityEngine;
-using UnityEngine.UI;
 
 /// <summary>
 /// Word-pair game: the chosen word's name holds both answers as "first-second", built from the

@@ -1,15 +1,11 @@
 using System.Collections;
-using IxreTor.Json;
-using SelbeRio.Events;
-using SelbeRio.Extension;
-using SelbeRio.GameUtil;
-using SelbeRio.Interface;
+using EduUtils.Events;
+using EduUtils.GameUtil;
+using EduUtils.Interface;
 using UnityEngine;
-using UnityEngine.UI;
-using TMPro;
 using DG.Tweening;
-using SelbeRio.Sound;
-using SelbeRio.Visual;
+using EduUtils.Sound;
+using EduUtils.Visual;
 
 
 /// <summary>

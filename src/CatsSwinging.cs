@@ -1,18 +1,14 @@
-using IxreTor.Json;
-using SelbeRio.Events;
-using SelbeRio.Extension;
-using SelbeRio.GameUtil;
-using SelbeRio.Interface;
-using SelbeRio.Common;
+using EduUtils.Events;
+using EduUtils.GameUtil;
+using EduUtils.Interface;
+using EduUtils.Common;
 using System;
 using System.Collections;
 using System.Collections.Generic;
 using DG.Tweening;
-using TMPro;
 using UnityEngine;
-using UnityEngine.Serialization;
-using SelbeRio.Sound;
-using SelbeRio.Visual;
+using EduUtils.Sound;
+using EduUtils.Visual;
 using Random = UnityEngine.Random;
 
 /// <summary>
@@ -111,7 +107,7 @@ public class CatsSwinging : MainGameScript
 
     private void RelistenButtonClicked( GameObject target, MouseEventType type )
     {
-        if ( type == MouseEventType.CLICK && canClick && canPlaySound )
+        if ( type == MouseEventType.MOUSE_CLICK && canClick && canPlaySound )
         {
             StartCoroutine( SaySound( ) );
         }
@@ -374,7 +370,7 @@ public class CatsSwinging : MainGameScript
 
     private void ObjectForClickingClicked( GameObject target, MouseEventType type )
     {
-        if ( type == MouseEventType.DOWN && canClick )
+        if ( type == MouseEventType.MOUSE_DOWN && canClick )
         {
             MoveCat( );
         }

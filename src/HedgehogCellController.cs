@@ -1,4 +1,4 @@
-using SelbeRio.Visual;
+using EduUtils.Visual;
 using UnityEngine;
 
 /// <summary>

@@ -1,7 +1,7 @@
 using DG.Tweening;
-using SelbeRio.Events;
-using SelbeRio.GameUtil;
-using SelbeRio.Visual;
+using EduUtils.Events;
+using EduUtils.GameUtil;
+using EduUtils.Visual;
 using UnityEngine;
 using UnityEngine.Events;
 
@@ -43,9 +43,9 @@ public class HedgehogFindSylabes : MonoBehaviour
         PutQ();
     }
 
-    void CellClicked(GameObject target, SelbeRio.Events.MouseEventType type)
+    void CellClicked(GameObject target, EduUtils.Events.MouseEventType type)
     {
-        if (type == SelbeRio.Events.MouseEventType.Down)
+        if (type == EduUtils.Events.MouseEventType.MOUSE_DOWN)
         {
             if (canClick)
             {

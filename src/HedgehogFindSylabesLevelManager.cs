@@ -1,7 +1,7 @@
-using SelbeRio.Events;
-using SelbeRio.GameUtil;
-using SelbeRio.Interface;
-using SelbeRio.Sound;
+using EduUtils.Events;
+using EduUtils.GameUtil;
+using EduUtils.Interface;
+using EduUtils.Sound;
 using UnityEngine;
 using UnityEngine.Events;
 
@@ -45,9 +45,9 @@ public class HedgehogFindSylabesLevelManager : MainGameScript
 
     }
 
-    void ReplayLevel(GameObject target, SelbeRio.Events.MouseEventType type)
+    void ReplayLevel(GameObject target, EduUtils.Events.MouseEventType type)
     {
-        if (type == SelbeRio.Events.MouseEventType.Down)
+        if (type == EduUtils.Events.MouseEventType.MOUSE_DOWN)
         {
             sManager.Play(clickFXClip);
             showLevel();
@@ -100,7 +100,7 @@ public class HedgehogFindSylabesLevelManager : MainGameScript
         else
         {
             Debug.Log("End game good!");
-            die((int)EndStatus.Good);
+            die((int)FeedbackType.Good);
         }
     }
 
@@ -113,7 +113,7 @@ public class HedgehogFindSylabesLevelManager : MainGameScript
             if (lifeHUD.decreaseLifes() <= 0)
             {
                 Debug.Log("END GAME BAD");
-                die((int)EndStatus.Neutral);
+                die((int)FeedbackType.Neutral);
             }
         }
         else if (soundType == 1)

@@ -254,7 +254,7 @@ public class LeavesAndWordsGame : MainGameScript
     private void LeaveClicked(ObjectSequence target, MouseEventType type)
     {
         // Leaf clicks count only from level 5, where leaf and button must both be chosen.
-        if (type == MouseEventType.MouseDown && canClick && lvlIndex > 4)
+        if (type == MouseEventType.MOUSE_DOWN && canClick && lvlIndex > 4)
         {
             
             sManager.Play(clickFXClip);
@@ -275,7 +275,7 @@ public class LeavesAndWordsGame : MainGameScript
     /// <param name="type"></param>
     private void ButtonClick(GameObject target, MouseEventType type)
     {
-        if (type == MouseEventType.MouseDown && canClick)
+        if (type == MouseEventType.MOUSE_DOWN && canClick)
         {
             TargetIndex = System.Array.IndexOf(Buttons, target);
 

@@ -4,7 +4,6 @@ using EduUtils.GameUtil;
 using EduUtils.Interface;
 using EduUtils.Sound;
 using UnityEngine;
-using UnityEngine.UI;
 
 /// <summary>
 /// Runs the maze levels in order and keeps the missing cells so a replay shows the same puzzle.

@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using DG.Tweening;
-using DG.Tweening.Plugins.Core.PathCore;
 using EduUtils.Events;
 using EduUtils.GameUtil;
 using EduUtils.Sound;

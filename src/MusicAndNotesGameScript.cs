@@ -89,7 +89,7 @@ public class MusicAndNotesGameScript : MainGameScript
 
     private void ClickedNote(ObjectSequence target, MouseEventType type)
     {
-        if(type == MouseEventType.MouseDown && canClick)
+        if(type == MouseEventType.MOUSE_DOWN && canClick)
         {
             if (target.CurrentChildIndex == 1)
             {

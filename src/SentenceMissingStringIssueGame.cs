@@ -87,7 +87,7 @@ public class SentenceMissingStringIssueGame : MainGameScript
 
     private void ButtonHasClicked(ObjectSequence target, MouseEventType type)
     {
-        if(type == MouseEventType.MouseDown && canClick)
+        if(type == MouseEventType.MOUSE_DOWN && canClick)
         {
             // The index comes from the BtnSequence entry; the compared text is the name of that
             // button's current child.
@@ -108,7 +108,7 @@ public class SentenceMissingStringIssueGame : MainGameScript
 
     private void ClickCadru(GameObject target, MouseEventType type)
     {
-        if (type == MouseEventType.MouseDown && canClick)
+        if (type == MouseEventType.MOUSE_DOWN && canClick)
         {
             targetIndex = System.Array.IndexOf(MissingStrings.MissingStrings, target);
             CadruTransform();

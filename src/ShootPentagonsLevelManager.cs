@@ -1,5 +1,4 @@
 using UnityEngine;
-using EduUtils;
 using EduUtils.Sound;
 using EduUtils.Events;
 using EduUtils.Visual;
@@ -41,7 +40,7 @@ public class ShootPentagonsLevelManager : MainGameScript
 
     private void ReplayLevel(GameObject target, MouseEventType type)
     {
-        if (type == MouseEventType.MouseDown)
+        if (type == MouseEventType.MOUSE_DOWN)
         {
             sManager.Play(clickFXClip);
             // Replay rebuilds the current level from its prefab without changing the index.

@@ -135,7 +135,7 @@ public class SimpleWordSequence : MainGameScript
 
     void DoBushesClick(GameObject target, MouseEventType type)
     {
-        if (type == MouseEventType.DOWN && canClick)
+        if (type == MouseEventType.MOUSE_DOWN && canClick)
         {
             ObjectSequence SelecterBushes = target.GetComponentInChildren<ObjectSequence>();
 
@@ -163,7 +163,7 @@ public class SimpleWordSequence : MainGameScript
     void DoMushRoomsClick(ObjectSequence target, MouseEventType type)
     {
 
-        if (type == MouseEventType.DOWN && canClick)
+        if (type == MouseEventType.MOUSE_DOWN && canClick)
         {
             int index = System.Array.IndexOf(MushRooms, target);
 

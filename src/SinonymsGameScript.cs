@@ -2,14 +2,12 @@ using EduUtils.Common;
 using EduUtils.Events;
 using EduUtils.GameUtil;
 using EduUtils.Interface;
-using EduUtils.Logging;
 using EduUtils.Sound;
 using EduUtils.Visual;
 using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
 using DG.Tweening;
-using EduUtils.ApplicationVersionControl;
 using UnityEngine;
 
 /// <summary>
@@ -220,7 +218,7 @@ public class SinonymsGameScript : MainGameScript
     private void ProductHasClicked(GameObject target, MouseEventType type)
     {
         // A second click on the same product deselects it and resets the pending pair.
-        if (type == MouseEventType.MouseDown && canClick)
+        if (type == MouseEventType.MOUSE_DOWN && canClick)
         {
             // ii gasim indexul si il stocam
             int targetIndex = System.Array.IndexOf(Products, target);

@@ -167,7 +167,7 @@ public class SnailWordGame : MainGameScript
 
     void SnailHasClicked(GameObject target, MouseEventType type)
     {
-        if (type == MouseEventType.MousePush)
+        if (type == MouseEventType.MOUSE_DOWN)
         {
             if (CanClick)
             {
@@ -185,7 +185,7 @@ public class SnailWordGame : MainGameScript
 
     void ButtonHasClicked(GameObject target, MouseEventType type)
     {
-        if (type == MouseEventType.MousePush)
+        if (type == MouseEventType.MOUSE_DOWN)
         {
             if (CanClick)
             {

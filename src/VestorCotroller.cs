@@ -86,7 +86,7 @@ public class VestorCotroller : MonoBehaviour
     /// </summary>
     private void doUpArrowClick(GameObject target, MouseEventType type)
     {
-        if (type == MouseEventType.DOWN)
+        if (type == MouseEventType.MOUSE_DOWN)
         {
             pressed[KeyCode.UpArrow] = true;
             mouseUsed = true;

@@ -1,15 +1,11 @@
 using System.Collections.Generic;
 using UnityEngine;
-using EduUtils;
 using EduUtils.Common;
-using EduUtils.Data;
 using EduUtils.Interface;
 using EduUtils.GameUtil;
 using EduUtils.Events;
 using EduUtils.Sound;
 using EduUtils.Visual;
-using EduUtils.Ranking;
-using EduUtils.Timer;
 
 /// <summary>
 /// A platform jump game: touching a "good" platform scores, any other platform costs a life, and

@@ -130,7 +130,7 @@ public class WordGenreSelector : MainGameScript
     {
         // canClick is cleared first, so only one answer is taken per word until SetActive runs
         // again.
-        if(type == MouseEventType.DOWN && canClick){
+        if(type == MouseEventType.MOUSE_DOWN && canClick){
             canClick = false;
 
             if(!isSingular){
@@ -163,7 +163,7 @@ public class WordGenreSelector : MainGameScript
 
     void SingularBasketClicked(GameObject target, MouseEventType type)
     {
-        if(type == MouseEventType.DOWN && canClick){
+        if(type == MouseEventType.MOUSE_DOWN && canClick){
             canClick = false;
 
             if(isSingular){

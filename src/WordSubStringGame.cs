@@ -1,8 +1,8 @@
-using SelbeRio.Events;
-using SelbeRio.GameUtil;
-using SelbeRio.Interface;
-using SelbeRio.Sound;
-using SelbeRio.Visual;
+using EduUtils.Events;
+using EduUtils.GameUtil;
+using EduUtils.Interface;
+using EduUtils.Sound;
+using EduUtils.Visual;
 using System.Collections.Generic;
 using UnityEngine;
 
@@ -211,9 +211,9 @@ public class WordSubStringGame : MainGameScript
         }
     }
 
-    private void WordHasClicked(ObjectSequence target, SelbeRio.Events.MouseEventType type)
+    private void WordHasClicked(ObjectSequence target, EduUtils.Events.MouseEventType type)
     {
-        if (type == SelbeRio.Events.MouseEventType.Down)
+        if (type == EduUtils.Events.MouseEventType.MOUSE_DOWN)
         {
             if (canClick)
             {
@@ -251,7 +251,7 @@ public class WordSubStringGame : MainGameScript
                     sManager.Play(badFXClip);
                     if (lifeHud.decreaseLifes() <= 0)
                     {
-                        die((int)EndStatus.Neutral);
+                        die((int)FeedbackType.Neutral);
                         return;
                     }
                     // A wrong word is disabled so it cannot cost a second life.
@@ -274,7 +274,7 @@ public class WordSubStringGame : MainGameScript
         {
             Debug.Log("END GAME GOOD!");
             canClick = false;
-            die((int)EndStatus.Good);
+            die((int)FeedbackType.Good);
         }
         else
         {
