@@ -7,7 +7,7 @@ public class MissingLetterGameTest
     {
         Host host = Play.Start("MissingLetterGame");
         var game = host.Find("MissingLetterGame").GetComponent<MissingLetterGame>();
-        while (host.Status == null)
+        for (int round = 0; host.Status == null && round < 20; round++)
         {
             int right = game.Words.CurrentChild.GetComponent<WordIndex>().index;
             host.Click(game.Buttons[right].name);
