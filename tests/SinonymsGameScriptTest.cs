@@ -1,0 +1,44 @@
+using System.Collections.Generic;
+using EduUtils.Visual;
+using Xunit;
+
+public class SinonymsGameScriptTest
+{
+    [Fact]
+    public void SynonymPairsWinAndThreeWrongPairsLose()
+    {
+        Host host = Play.Start("SinonymsGameScript");
+        var game = host.Find("SinonymsGameScript").GetComponent<SinonymsGameScript>();
+        uint Word(int i) => game.Products[i].GetComponentInChildren<ObjectSequence>().CurrentChildIndex;
+        for (int round = 0; round < game.ToAsk; round++)
+        {
+            host.Wait(1.5f);
+            var pairs = new List<(int, int)>();
+            for (int a = 0; a < 6; a++)
+                for (int b = a + 1; b < 6; b++)
+                    if (Word(a) != Word(b) && Word(a) / 2 == Word(b) / 2) pairs.Add((a, b));
+            Assert.Equal(2, pairs.Count);
+            foreach (var (a, b) in pairs)
+            {
+                // A click on the product clicked last would deselect it, so that one goes second.
+                int first = game.lastTargetIndex == a ? b : a;
+                host.Click("product " + (first + 1));
+                host.Click("product " + (a + b - first + 1));
+                host.Wait(3.5f);
+            }
+        }
+        host.Wait(1.5f);
+        Assert.Equal(1, host.Status);
+
+        host = Play.Start("SinonymsGameScript");
+        game = host.Find("SinonymsGameScript").GetComponent<SinonymsGameScript>();
+        int other = 1;
+        while (Word(other) / 2 == Word(0) / 2) other++;
+        for (int i = 0; i < 3; i++)
+        {
+            host.Click("product 1");
+            host.Click("product " + (other + 1));
+        }
+        Assert.Equal(0, host.Status);
+    }
+}
