@@ -149,11 +149,12 @@ public class Host
         }
     }
 
-    /// <summary>The active objects, a line each, indented by depth: what a user would see.</summary>
+    /// <summary>The active objects, a line each, indented by depth: what a user would see (nothing scaled to zero).</summary>
     public void Look()
     {
         foreach (GameObject go in Active())
         {
+            if (go.transform.lossyScale.x == 0 || go.transform.lossyScale.y == 0) continue;
             int depth = 0;
             for (Transform t = go.transform.parent; t != null; t = t.parent) depth++;
             Vector3 p = go.transform.position;
