@@ -1,0 +1,26 @@
+using Xunit;
+
+public class OwlSylabelCounterTest
+{
+    [Fact]
+    public void RightBalloonsWinAndWrongOnesLose()
+    {
+        foreach (bool right in new[] { true, false })
+        {
+            Host host = Play.Start("OwlSylabelCounter");
+            var game = host.Find("OwlSylabelCounter").GetComponent<OwlSylabelCounter>();
+            while (host.Status == null)
+            {
+                host.Wait(1);
+                int count = game.words.CurrentChild.name[0] - '0';
+                for (int b = 1; b <= 3 && !right; b++)
+                {
+                    if (b != count) host.Click("Balloon" + b);
+                }
+                host.Click("Balloon" + count);
+                host.Wait(2);
+            }
+            Assert.Equal(right ? 1 : 0, host.Status);
+        }
+    }
+}
