@@ -36,12 +36,11 @@ namespace Scenes
 
             GameObject baseMonkey = Kit.Button("BaseMonkey", null, 0, 0);
             baseMonkey.tag = "monkey";
-            string[] bananas = { "banana", "lastBanana" };
-            float[] heights = { 2.2f, 4.5f };
-            for (int i = 0; i < bananas.Length; i++)
+            string[] tags = { "banana", "lastBanana" };
+            for (int i = 0; i < tags.Length; i++)
             {
-                GameObject banana = Kit.Button(bananas[i] == "banana" ? "Banana" : "LastBanana", null, 0, heights[i]);
-                banana.tag = bananas[i];
+                GameObject banana = Kit.Button(i == 0 ? "Banana" : "LastBanana", null, 0, 2.2f + 2.3f * i);
+                banana.tag = tags[i];
                 banana.transform.localScale = new Vector3(0.5f, 0.5f, 1);
             }
         }
