@@ -75,7 +75,7 @@ namespace Scenes
                 game.scoreNumbers[s] = Kit.Sequence(sides[s] + "Score", null, s == 0 ? -6 : 6, 4, "0", "1", "2", "3");
             }
             game.seats[0].AddComponent<BoxCollider2D>();
-            game.seats[0].AddComponent<Rigidbody2D>().isKinematic = true;
+            game.seats[0].AddComponent<Rigidbody2D>().gravityScale = 0;
         }
     }
 }
