@@ -1,0 +1,39 @@
+using System.Linq;
+using EduUtils.Visual;
+using UnityEngine;
+using Xunit;
+
+public class ShootPentagonsLevelManagerTest
+{
+    [Fact]
+    public void ShootingTheGoodPentagonsWins()
+    {
+        Host host = Play.Start("ShootPentagonsLevelManager");
+        var game = host.Find("ShootPentagons").GetComponent<ShootPentagonsLevelManager>();
+        for (int l = 0; host.Status == null; l++)
+        {
+            host.Wait(0.1f);
+            var level = host.Find("Level" + (l + 1) + "(Clone)").GetComponent<ShootPentagons>();
+            ObjectSequence[] good = level.pentagons.Where(p => p.CurrentChildIndex == 0).ToArray();
+            Assert.Equal(good.Length, level.goodPentagons);
+            foreach (ObjectSequence pentagon in good)
+            {
+                // A click shoots where it points; Space shoots where the pointer is.
+                if (l == 0)
+                    host.Click(pentagon.name);
+                else
+                {
+                    host.Move(pentagon.transform.position.x, pentagon.transform.position.y);
+                    host.Key(KeyCode.Space);
+                }
+                host.Wait(1.5f);
+            }
+            Assert.Equal(0, level.goodPentagons);
+            Assert.Equal(1u, level.hipoHead.CurrentChildIndex);
+            while (host.Status == null && game.currentLevelIndex == l)
+                host.Wait(0.1f);
+        }
+        Assert.Equal(1, host.Status);
+        Assert.Equal(2, game.currentLevelIndex);
+    }
+}
