@@ -149,18 +149,21 @@ public class Host
         }
     }
 
-    /// <summary>The active objects, a line each, indented by depth: what a user would see (nothing scaled to zero).</summary>
+    /// <summary>The active objects, a line each, indented by depth: what a user would see (nothing scaled to zero or with its sprite hidden), turned where turned.</summary>
     public void Look()
     {
         foreach (GameObject go in Active())
         {
-            if (go.transform.lossyScale.x == 0 || go.transform.lossyScale.y == 0) continue;
+            SpriteRenderer sprite = go.GetComponent<SpriteRenderer>();
+            if (go.transform.lossyScale.x == 0 || go.transform.lossyScale.y == 0 || sprite != null && !sprite.enabled) continue;
             int depth = 0;
             for (Transform t = go.transform.parent; t != null; t = t.parent) depth++;
             Vector3 p = go.transform.position;
             string line = new string(' ', depth * 2) + go.name;
             if (go.tag != "Untagged") line += " [" + go.tag + "]";
             line += string.Format(CultureInfo.InvariantCulture, " ({0:0.##}, {1:0.##})", p.x, p.y);
+            float angle = go.transform.eulerAngles.z;
+            if (angle != 0) line += string.Format(CultureInfo.InvariantCulture, " turned {0:0.#}", angle);
             ObjectSequence sequence = go.GetComponent<ObjectSequence>();
             if (sequence != null && sequence.transform.childCount > 0) line += " #" + sequence.CurrentChildIndex;
             Output(line);
