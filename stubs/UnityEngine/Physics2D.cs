@@ -227,6 +227,7 @@ namespace UnityEngine
             foreach (Collider2D mine in own)
                 before.UnionWith(colliders.FindAll(o => Solid(mine, o, body) && Overlap(mine, o, Penetration)));
             t.position = start + step;
+            if (body.isKinematic) Push(body, step, alongX, own, colliders, before, touching);
             if (body.isKinematic || own.Count == 0) return;
             var blockers = new List<Collider2D>();
             foreach (Collider2D mine in own)
@@ -254,6 +255,30 @@ namespace UnityEngine
                     other.velocity = alongX ? new Vector2(speed, other.velocity.y) : new Vector2(other.velocity.x, speed);
             }
             body.velocity = alongX ? new Vector2(0, body.velocity.y) : new Vector2(body.velocity.x, 0);
+        }
+
+        /// <summary>A kinematic body moves dynamic ones it runs into out of its way; they stop along that axis.</summary>
+        static void Push(Rigidbody2D body, Vector3 step, bool alongX, List<Collider2D> own, List<Collider2D> colliders, HashSet<Collider2D> before, HashSet<(Collider2D, Collider2D)> touching)
+        {
+            foreach (Collider2D mine in own)
+            {
+                foreach (Collider2D o in colliders.FindAll(o => Solid(mine, o, body) && !before.Contains(o) && Overlap(mine, o, Penetration)))
+                {
+                    Rigidbody2D other = o.attachedRigidbody;
+                    if (other == null || other.isKinematic) continue;
+                    touching.Add(Key(mine, o));
+                    Vector3 from = other.transform.position;
+                    float hit = 0, free = 1;
+                    for (int i = 0; i < 12; i++)
+                    {
+                        float mid = (hit + free) / 2;
+                        other.transform.position = from + step * mid;
+                        if (Overlap(mine, o, Penetration)) hit = mid; else free = mid;
+                    }
+                    other.transform.position = from + step * free;
+                    other.velocity = alongX ? new Vector2(0, other.velocity.y) : new Vector2(other.velocity.x, 0);
+                }
+            }
         }
 
         static bool Solid(Collider2D mine, Collider2D other, Rigidbody2D body) =>
