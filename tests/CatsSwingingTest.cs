@@ -23,7 +23,7 @@ public class CatsSwingingTest
                 Transform brick = game.bricks.Take(3).First(b =>
                     b.transform.GetChild(3).GetComponent<ObjectSequence>().CurrentChild.GetComponent<ObjectSequence>().CurrentChild.name == asked == right).transform;
                 Transform seat = game.seats[0].transform;
-                for (int frame = 0; frame < 500 && Mathf.Abs(seat.position.y - brick.position.y) > 0.1f; frame++)
+                for (int frame = 0; frame < 500 && System.Math.Abs(seat.position.y - brick.position.y) > 0.1f; frame++)
                     host.Wait(0.02f);
                 host.Key(KeyCode.Space);
                 host.Wait(5);

@@ -31,18 +31,12 @@ namespace UnityEngine
 
         public static void Destroy(Object obj) => Engine.Destroy(obj);
 
-        public static T Instantiate<T>(T original) where T : Object => Clone(original, null, false, default, default);
-
-        public static T Instantiate<T>(T original, Transform parent) where T : Object =>
-            Clone(original, parent, false, default, default);
+        public static T Instantiate<T>(T original) where T : Object => Clone(original, false, default, default);
 
         public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object =>
-            Clone(original, null, true, position, rotation);
+            Clone(original, true, position, rotation);
 
-        public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation, Transform parent) where T : Object =>
-            Clone(original, parent, true, position, rotation);
-
-        static T Clone<T>(T original, Transform parent, bool place, Vector3 position, Quaternion rotation) where T : Object
+        static T Clone<T>(T original, bool place, Vector3 position, Quaternion rotation) where T : Object
         {
             GameObject source = original as GameObject ?? ((Component)(object)original).gameObject;
             var map = new Dictionary<Object, Object>();
@@ -62,8 +56,6 @@ namespace UnityEngine
                 Engine.quiet--;
             }
             root.name = source.name + "(Clone)";
-            if (parent != null)
-                root.transform.SetParent(parent, false);
             if (place)
             {
                 root.transform.position = position;

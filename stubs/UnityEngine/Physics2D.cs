@@ -22,7 +22,6 @@ namespace UnityEngine
         public Vector2 velocity;
         public float angularVelocity;
         public float gravityScale = 1;
-        public float mass = 1;
         Vector2 force;
 
         public Vector2 position
@@ -35,7 +34,7 @@ namespace UnityEngine
         {
             if (isKinematic) return;
             if (mode == ForceMode2D.Impulse)
-                velocity += f / mass;
+                velocity += f;
             else
                 force += f;
         }
@@ -43,7 +42,7 @@ namespace UnityEngine
         internal void Integrate(float dt)
         {
             if (!isKinematic)
-                velocity += (Physics2D.gravity * gravityScale + force / mass) * dt;
+                velocity += (Physics2D.gravity * gravityScale + force) * dt;
             force = Vector2.zero;
         }
     }

@@ -24,8 +24,6 @@ namespace UnityEngine
         public Transform GetChild(int index) => children[index];
         public IEnumerator GetEnumerator() => new List<Transform>(children).GetEnumerator();
 
-        public Transform root => parentTransform == null ? this : parentTransform.root;
-
         public void SetParent(Transform newParent, bool worldPositionStays)
         {
             Vector3 worldPosition = position, worldScale = lossyScale;
@@ -58,12 +56,6 @@ namespace UnityEngine
         {
             get => rotation.eulerAngles;
             set => rotation = Quaternion.Euler(value);
-        }
-
-        public Vector3 localEulerAngles
-        {
-            get => localRotation.eulerAngles;
-            set => localRotation = Quaternion.Euler(value);
         }
 
         public Vector3 lossyScale => parentTransform == null ? localScale : Vector3.Scale(parentTransform.lossyScale, localScale);
