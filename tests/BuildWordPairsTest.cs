@@ -10,7 +10,7 @@ public class BuildWordPairsTest
         var game = host.Find("BuildWordPairs").GetComponent<BuildWordPairs>();
         string heard = "";
         host.Output = line => heard += line + "\n";
-        while (host.Status == null)
+        while (host.Status == null && Play.InTime)
         {
             string[] parts = game.words.First(w => w.activeSelf).name.Split('-');
             host.Wait(1.1f);

@@ -16,7 +16,7 @@ public class CatGameScriptTest
         host = Play.Start("CatGameScript");
         for (int cat = 1; cat <= 3; cat++)
         {
-            while (host.Find("Pisici " + cat).transform.position.x < -1)
+            while (host.Find("Pisici " + cat).transform.position.x < -1 && Play.InTime)
                 host.Wait(0.02f);
             host.Down("Ball");
             host.Wait(0.5f);

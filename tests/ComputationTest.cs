@@ -16,7 +16,7 @@ public class ComputationTest
         Vector2 push = ball.velocity;
         Assert.True(push.y < 0 && push.x != 0);
 
-        while (ball.velocity == push) host.Wait(0.02f);
+        while (ball.velocity == push && Play.InTime) host.Wait(0.02f);
         var expected = new Vector2(push.x, paddle.velocity.y / 3).normalized * speed;
         Assert.Equal(expected, ball.velocity);
         host.Wait(1);

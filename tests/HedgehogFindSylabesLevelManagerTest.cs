@@ -23,7 +23,7 @@ public class HedgehogFindSylabesLevelManagerTest
             string below = Column(true) + "1";
             host.Click(below);
             host.Click(below);
-            while (host.Status == null && game.currentLevelIndex == l)
+            while (host.Status == null && game.currentLevelIndex == l && Play.InTime)
                 host.Wait(0.1f);
         }
         Assert.Equal(1, host.Status);
@@ -37,7 +37,7 @@ public class HedgehogFindSylabesLevelManagerTest
             string below = Column(false) + "1";
             host.Click(below);
             host.Click(below);
-            while (Lives() == lives)
+            while (Lives() == lives && Play.InTime)
                 host.Wait(0.1f);
             host.Click("replay");
         }

@@ -12,7 +12,7 @@ public class MazeRunnerLevelManagerTest
         var game = host.Find("MazeRunner").GetComponent<MazeRunnerLevelManager>();
         MazeRunner Level() => host.Find("Maze" + (game.currentLevelIndex + 1) + "(Clone)").GetComponent<MazeRunner>();
         ObjectSequence[] Hidden() => Level().goodPieces.Where(c => !c.CurrentChild.GetComponent<SpriteRenderer>().enabled).ToArray();
-        while (host.Status == null)
+        while (host.Status == null && Play.InTime)
         {
             MazeRunner level = Level();
             foreach (ObjectSequence sample in level.samplePieces)

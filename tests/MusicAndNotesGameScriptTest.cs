@@ -19,7 +19,7 @@ public class MusicAndNotesGameScriptTest
             if (i >= 0) host.Click("Note(Clone)#" + (i + 1));
             host.Wait(0.2f);
         }
-        while (host.Status == null)
+        while (host.Status == null && Play.InTime)
             ClickClear(game.Number < 31 ? 1u : 2u);
         Assert.Equal(1, host.Status);
         Assert.Equal(31, game.Number);
@@ -27,7 +27,7 @@ public class MusicAndNotesGameScriptTest
         Assert.Equal(3, game.lifeHUD.transform.Cast<Transform>().Count(life => life.gameObject.activeSelf));
 
         host = Play.Start("MusicAndNotesGameScript");
-        while (host.Status == null)
+        while (host.Status == null && Play.InTime)
             ClickClear(0);
         Assert.Equal(0, host.Status);
     }

@@ -9,7 +9,7 @@ public class OwlSylabelCounterTest
         {
             Host host = Play.Start("OwlSylabelCounter");
             var game = host.Find("OwlSylabelCounter").GetComponent<OwlSylabelCounter>();
-            while (host.Status == null)
+            while (host.Status == null && Play.InTime)
             {
                 host.Wait(1);
                 int count = game.words.CurrentChild.name[0] - '0';

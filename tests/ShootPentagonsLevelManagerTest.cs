@@ -30,7 +30,7 @@ public class ShootPentagonsLevelManagerTest
             }
             Assert.Equal(0, level.goodPentagons);
             Assert.Equal(1u, level.hipoHead.CurrentChildIndex);
-            while (host.Status == null && game.currentLevelIndex == l)
+            while (host.Status == null && game.currentLevelIndex == l && Play.InTime)
                 host.Wait(0.1f);
         }
         Assert.Equal(1, host.Status);

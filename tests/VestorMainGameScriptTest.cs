@@ -17,7 +17,7 @@ public class VestorMainGameScriptTest
         host.KeyDown(KeyCode.RightArrow);
         foreach (float x in bad)
         {
-            while (vestor.position.x < x - 6) host.Wait(0.02f);
+            while (vestor.position.x < x - 6 && Play.InTime) host.Wait(0.02f);
             host.Key(KeyCode.UpArrow);
         }
         host.Wait(5);

@@ -11,7 +11,7 @@ public class WordSubStringGameTest
         {
             Host host = Play.Start("WordSubStringGame");
             var game = host.Find("WordSubStringGame").GetComponent<WordSubStringGame>();
-            while (host.Status == null)
+            while (host.Status == null && Play.InTime)
             {
                 string group = game.TypeSequence.CurrentChild.name;
                 var slot = game.Words.Where(w => w.GetComponent<BoxCollider2D>().enabled)
