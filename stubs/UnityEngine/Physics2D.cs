@@ -226,26 +226,27 @@ namespace UnityEngine
             foreach (Collider2D mine in own)
                 before.UnionWith(colliders.FindAll(o => Solid(mine, o, body) && Overlap(mine, o, Penetration)));
             t.position = start + step;
-            if (body.isKinematic) Push(body, step, alongX, own, colliders, before, touching);
-            if (body.isKinematic || own.Count == 0) return;
             var blockers = new List<Collider2D>();
             foreach (Collider2D mine in own)
             {
-                List<Collider2D> hits = colliders.FindAll(o => Solid(mine, o, body) && !before.Contains(o) && Overlap(mine, o, Penetration));
-                blockers.AddRange(hits);
-                foreach (Collider2D o in hits) touching.Add(Key(mine, o));
+                foreach (Collider2D o in colliders.FindAll(o => Solid(mine, o, body) && !before.Contains(o) && Overlap(mine, o, Penetration)))
+                {
+                    Rigidbody2D other = o.attachedRigidbody;
+                    if (body.isKinematic && (other == null || other.isKinematic)) continue;
+                    touching.Add(Key(mine, o));
+                    if (body.isKinematic)
+                        Push(mine, o, other, step, alongX);
+                    else
+                        blockers.Add(o);
+                }
             }
             if (blockers.Count == 0) return;
             // Back off to the last point where nothing new overlaps.
-            float free = 0, hit = 1;
-            for (int i = 0; i < 12; i++)
+            t.position = start + step * Boundary(0, 1, f =>
             {
-                float mid = (free + hit) / 2;
-                t.position = start + step * mid;
-                bool overlaps = own.Exists(mine => blockers.Exists(o => Overlap(mine, o, Penetration)));
-                if (overlaps) hit = mid; else free = mid;
-            }
-            t.position = start + step * free;
+                t.position = start + step * f;
+                return own.Exists(mine => blockers.Exists(o => Overlap(mine, o, Penetration)));
+            });
             float speed = alongX ? body.velocity.x : body.velocity.y;
             foreach (Collider2D o in blockers)
             {
@@ -256,28 +257,27 @@ namespace UnityEngine
             body.velocity = alongX ? new Vector2(0, body.velocity.y) : new Vector2(body.velocity.x, 0);
         }
 
-        /// <summary>A kinematic body moves dynamic ones it runs into out of its way; they stop along that axis.</summary>
-        static void Push(Rigidbody2D body, Vector3 step, bool alongX, List<Collider2D> own, List<Collider2D> colliders, HashSet<Collider2D> before, HashSet<(Collider2D, Collider2D)> touching)
+        /// <summary>A kinematic body moves a dynamic one it runs into out of its way; it stops along that axis.</summary>
+        static void Push(Collider2D mine, Collider2D o, Rigidbody2D other, Vector3 step, bool alongX)
         {
-            foreach (Collider2D mine in own)
+            Vector3 from = other.transform.position;
+            other.transform.position = from + step * Boundary(1, 0, f =>
             {
-                foreach (Collider2D o in colliders.FindAll(o => Solid(mine, o, body) && !before.Contains(o) && Overlap(mine, o, Penetration)))
-                {
-                    Rigidbody2D other = o.attachedRigidbody;
-                    if (other == null || other.isKinematic) continue;
-                    touching.Add(Key(mine, o));
-                    Vector3 from = other.transform.position;
-                    float hit = 0, free = 1;
-                    for (int i = 0; i < 12; i++)
-                    {
-                        float mid = (hit + free) / 2;
-                        other.transform.position = from + step * mid;
-                        if (Overlap(mine, o, Penetration)) hit = mid; else free = mid;
-                    }
-                    other.transform.position = from + step * free;
-                    other.velocity = alongX ? new Vector2(0, other.velocity.y) : new Vector2(other.velocity.x, 0);
-                }
+                other.transform.position = from + step * f;
+                return Overlap(mine, o, Penetration);
+            });
+            other.velocity = alongX ? new Vector2(0, other.velocity.y) : new Vector2(other.velocity.x, 0);
+        }
+
+        /// <summary>Between a fraction that does not overlap and one that does, the last that does not.</summary>
+        static float Boundary(float free, float hit, Func<float, bool> overlaps)
+        {
+            for (int i = 0; i < 12; i++)
+            {
+                float mid = (free + hit) / 2;
+                if (overlaps(mid)) hit = mid; else free = mid;
             }
+            return free;
         }
 
         static bool Solid(Collider2D mine, Collider2D other, Rigidbody2D body) =>
