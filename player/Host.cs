@@ -44,11 +44,11 @@ public class Host
     /// <summary>Builds the named game's scene with the seed; false when there is no such game.</summary>
     public bool Load(string game, int seed)
     {
-        Type scene = typeof(Host).Assembly.GetType("Scenes." + game);
-        if (scene == null || scene.GetMethod("Build") == null) return false;
+        System.Reflection.MethodInfo build = typeof(Host).Assembly.GetType("Scenes." + game)?.GetMethod("Build");
+        if (build == null) return false;
         UnityEngine.Random.InitState(seed);
         Status = null;
-        Engine.Load(() => scene.GetMethod("Build").Invoke(null, null));
+        Engine.Load(() => build.Invoke(null, null));
         Engine.Frame();
         return true;
     }
