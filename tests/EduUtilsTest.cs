@@ -29,8 +29,9 @@ public class EduUtilsTest
     {
         Random.InitState(3);
         var unique = new Randomizer(2, 5, true);
+        // A call with false asks for nothing more: a unique randomizer stays unique.
         for (int cycle = 0; cycle < 3; cycle++)
-            Assert.Equal(new[] { 2, 3, 4, 5 }, Enumerable.Range(0, 4).Select(i => unique.getRandom()).OrderBy(v => v));
+            Assert.Equal(new[] { 2, 3, 4, 5 }, Enumerable.Range(0, 4).Select(i => cycle == 0 ? unique.getRandom() : unique.getRandom(false)).OrderBy(v => v));
 
         var repeating = new Randomizer(2, 5, false);
         List<int> drawn = Enumerable.Range(0, 100).Select(i => repeating.getRandom()).ToList();

@@ -5,7 +5,8 @@ namespace EduUtils.GameUtil
 {
     /// <summary>
     /// Draws ints from min to max, both included. A unique draw gives no value again before all the
-    /// others have come, then starts over.
+    /// others have come, then starts over. A draw is unique when the randomizer was made unique or
+    /// the call asks for it.
     /// </summary>
     public class Randomizer
     {
@@ -34,7 +35,7 @@ namespace EduUtils.GameUtil
 
         public int getRandom(bool unique)
         {
-            if (!unique)
+            if (!unique && !this.unique)
                 return Random.Range(min, max + 1);
 
             if (notDrawn.Count == 0)
