@@ -82,9 +82,7 @@ public class WordSubStringGame : MainGameScript
         UsedIndexes.Clear();
         ThisWord.Clear();
 
-        // The integer Range excludes its upper bound, so only the first three groups are ever
-        // chosen as the target.
-        groupIndex = Random.Range(0, LetterGroups.Length - 1);
+        groupIndex = Random.Range(0, LetterGroups.Length);
 
         ThisWord.Add(LetterGroups[groupIndex].ToLower() + "");
 
@@ -153,9 +151,8 @@ public class WordSubStringGame : MainGameScript
     private void SetLacatGroup()
     {
         canClick = true;
-        // Picks the group shown next from those still pending, then removes it; the upper bound is
-        // exclusive, so the last entry is skipped unless it is the only one.
-        lacatIndex = Random.Range(0, LacatLetters.Count - 1);
+        // Picks the group shown next from those still pending, then removes it.
+        lacatIndex = Random.Range(0, LacatLetters.Count);
         lacatString = LacatLetters[lacatIndex] + "";
 
         switch (lacatString)
