@@ -122,6 +122,7 @@ public class MazeRunner : MonoBehaviour {
 		if(type == MouseEventType.MOUSE_DOWN && this.canClick){
 			if(AllGoodPiecesFound()){
 
+				this.canClick = false;
 				Debug.Log("GOOD PATH");
 				if(DoSound != null){
 					DoSound(1);

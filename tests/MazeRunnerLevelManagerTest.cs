@@ -12,8 +12,10 @@ public class MazeRunnerLevelManagerTest
         var game = host.Find("MazeRunner").GetComponent<MazeRunnerLevelManager>();
         MazeRunner Level() => host.Find("Maze" + (game.currentLevelIndex + 1) + "(Clone)").GetComponent<MazeRunner>();
         ObjectSequence[] Hidden() => Level().goodPieces.Where(c => !c.CurrentChild.GetComponent<SpriteRenderer>().enabled).ToArray();
+        int played = 0;
         while (host.Status == null && Play.InTime)
         {
+            played++;
             MazeRunner level = Level();
             foreach (ObjectSequence sample in level.samplePieces)
             {
@@ -21,10 +23,13 @@ public class MazeRunnerLevelManagerTest
                 host.Click(Hidden().First(c => c.CurrentChildIndex == sample.CurrentChildIndex).name);
             }
             host.Click("ok");
+            host.Wait(0.5f);
+            host.Click("ok"); // while the walker runs: no second walk
             host.Wait(4);
         }
         Assert.Equal(1, host.Status);
         Assert.Equal(2, game.currentLevelIndex);
+        Assert.Equal(2, played);
 
         host = Play.Start("MazeRunnerLevelManager", 2);
         game = host.Find("MazeRunner").GetComponent<MazeRunnerLevelManager>();
