@@ -188,6 +188,7 @@ public class OwlSylabelCounter : MainGameScript
 
         Debug.Log(words.CurrentChild.name[0].ToString());
         asked.Add(ind);
+        lastAsked = getCount(words.CurrentChild.name);
     }
 
     private bool isGoodIndex(int index)
