@@ -76,7 +76,7 @@ public class ChessWordsGame : MainGameScript
         this.badFXClip = this.sManager.addSound(BadFX, "SFX");
         this.clickFXClip = this.sManager.addSound(ClickFX, "SFX");
 
-        Asked = -1;
+        Asked = 0;
         WordsRandom = new Randomizer(0, 37, true);
         // Picks a position in RightWordsIndex, so its upper bound is one less than the number of
         // right slots.
@@ -139,7 +139,7 @@ public class ChessWordsGame : MainGameScript
             LeftWordsSequence[i].transform.parent.GetComponent<SpriteRenderer>().sprite = whiteCadru;
         }
 
-        // Starts at -1, so this is 0 during the first round.
+        // Starts at 0, so this is 1 during the first round.
         Asked++;
         foreach (Index idx in usedIndexes)
             Debug.Log(idx.index);
@@ -246,8 +246,8 @@ public class ChessWordsGame : MainGameScript
                     Invoke("DoStep", 1.0f);
                 else
                 {
-                    // Asked counts from 0, so ToAsk + 1 rounds are played. For example, ToAsk = 2
-                    // ends after rounds 0, 1 and 2.
+                    // Asked counts the rounds played, so ToAsk rounds are played. For example,
+                    // ToAsk = 2 ends after rounds 1 and 2.
                     if (Asked < ToAsk)
                         Invoke("DoStart", 1.0f);
                     else

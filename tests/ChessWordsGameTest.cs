@@ -9,7 +9,7 @@ public class ChessWordsGameTest
         Host host = Play.Start("ChessWordsGame");
         var game = host.Find("ChessWordsGame").GetComponent<ChessWordsGame>();
         int Partner(int step) => Array.FindIndex(game.RightWordsSequence, w => w.CurrentChildIndex == game.LeftWordsSequence[step].CurrentChildIndex + 1);
-        for (int round = 0; round <= game.ToAsk; round++)
+        for (int round = 0; round < game.ToAsk; round++)
         {
             host.Wait(3);
             for (int step = 0; step < 4; step++)

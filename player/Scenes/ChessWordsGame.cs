@@ -28,7 +28,7 @@ namespace Scenes
             game.StarsFX = Kit.Effect("Stars");
             game.orangeCadru = new Sprite { name = "orange" };
             game.whiteCadru = new Sprite { name = "white" };
-            game.ToAsk = 1;
+            game.ToAsk = 2;
             game.jDuration = 1;
 
             string[] words = string.Join(" ", Pairs).Split(' ');
