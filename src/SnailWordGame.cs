@@ -243,14 +243,12 @@ public class SnailWordGame : MainGameScript
             selectedButton = false;
             selectedSnail = false;
 
-            // The hidden-letter limit is read from the clicked snail's sentence but tested against
-            // both counters.
-            MaxHiddenLettersIndex x = Snail.transform.parent.GetComponent<MaxHiddenLettersIndex>();
-            if (upIndex >= x.maxIndex)
+            // Each counter is tested against its own sentence's hidden-letter limit.
+            if (upIndex >= Sentences[0].CurrentChild.GetComponent<MaxHiddenLettersIndex>().maxIndex)
             {
                 Sentences[0].transform.DOMoveX(-21, 1, false).SetDelay(0.5f).SetEase(Ease.InOutBack);
             }
-            if (downIndex >= x.maxIndex)
+            if (downIndex >= Sentences[1].CurrentChild.GetComponent<MaxHiddenLettersIndex>().maxIndex)
             {
                 Sentences[1].transform.DOMoveX(-21, 1, false).SetDelay(0.5f).SetEase(Ease.InOutBack);
             }

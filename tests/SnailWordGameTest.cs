@@ -1,3 +1,4 @@
+using System.Linq;
 using Xunit;
 
 public class SnailWordGameTest
@@ -10,10 +11,20 @@ public class SnailWordGameTest
         for (int round = 0; round < game.ToAsk; round++)
         {
             host.Wait(3);
-            foreach (string snail in new[] { "top_1", "top_2", "bottom_1", "bottom_2" })
+            int[] empty = game.Sentences.Select(row => row.CurrentChild.GetComponent<MaxHiddenLettersIndex>().maxIndex).ToArray();
+            // The rows' snails in turn, the longer row first: a row stays in view until its own
+            // snails are all filled.
+            for (int k = 1; k <= empty.Max(); k++)
             {
-                host.Click(snail);
-                host.Click("button " + host.Find(snail).GetComponent<SnailIndex>().simbol);
+                foreach (int r in new[] { 0, 1 }.OrderByDescending(r => empty[r]))
+                {
+                    if (k > empty[r]) continue;
+                    string snail = game.Sentences[r].name + "_" + k;
+                    host.Wait(0.6f);
+                    Assert.Equal(0, game.Sentences[r].transform.position.x);
+                    host.Click(snail);
+                    host.Click("button " + host.Find(snail).GetComponent<SnailIndex>().simbol);
+                }
             }
         }
         host.Wait(3);

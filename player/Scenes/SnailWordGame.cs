@@ -4,9 +4,9 @@ using UnityEngine;
 namespace Scenes
 {
     /// <summary>
-    /// Two rows of 13 words (the game draws 0..12), one letter a snail; the first two vowels of each
-    /// word are empty snails (SnailIndex names their vowel, the word shows "_" for them), the five
-    /// vowel buttons and the letter prefab in button order.
+    /// Two rows of 13 words (the game draws 0..12), one letter a snail; the vowels of each word,
+    /// two or three, are empty snails (SnailIndex names their vowel, the word shows "_" for them,
+    /// maxIndex counts them), the five vowel buttons and the letter prefab in button order.
     /// </summary>
     public static class SnailWordGame
     {
@@ -51,10 +51,10 @@ namespace Scenes
                     char[] shown = word.ToCharArray();
                     GameObject sentence = Kit.Make("", row.transform);
                     sentence.SetActive(row.transform.childCount == 1);
-                    sentence.AddComponent<MaxHiddenLettersIndex>().maxIndex = 2;
-                    for (int j = 0, hidden = 0; j < word.Length; j++)
+                    int hidden = 0;
+                    for (int j = 0; j < word.Length; j++)
                     {
-                        bool empty = hidden < 2 && Vowels.IndexOf(word[j]) >= 0;
+                        bool empty = Vowels.IndexOf(word[j]) >= 0;
                         GameObject snail = Kit.Make(empty ? rows[r] + "_" + ++hidden : word[j].ToString(), sentence.transform, 1.2f * (j - (word.Length - 1) / 2f));
                         Kit.Sequence("shell", snail.transform, 0, 0, "green", "brown");
                         if (!empty) continue;
@@ -62,6 +62,7 @@ namespace Scenes
                         snail.AddComponent<SnailIndex>().simbol = word[j].ToString();
                         snail.AddComponent<BoxCollider2D>();
                     }
+                    sentence.AddComponent<MaxHiddenLettersIndex>().maxIndex = hidden;
                     sentence.name = new string(shown);
                 }
             }
