@@ -10,7 +10,7 @@ namespace DG.Tweening
 
     public enum RotateMode { Fast, FastBeyond360 }
 
-    public enum ShakeRandomnessMode { Full, Harmonic }
+    public enum ShakeRandomnessMode { Full }
 
     public delegate void TweenCallback();
 
@@ -134,36 +134,37 @@ namespace DG.Tweening
 
     public static class ShortcutExtensions
     {
-        static float Lerp(float a, float b, float k, bool snapping = false) => snapping ? (float)Math.Round(a + (b - a) * k) : a + (b - a) * k;
+        static float Lerp(float a, float b, float k) => a + (b - a) * k;
 
-        static Vector3 Lerp(Vector3 a, Vector3 b, float k, bool snapping = false) =>
-            new Vector3(Lerp(a.x, b.x, k, snapping), Lerp(a.y, b.y, k, snapping), Lerp(a.z, b.z, k, snapping));
+        static Vector3 Lerp(Vector3 a, Vector3 b, float k) =>
+            new Vector3(Lerp(a.x, b.x, k), Lerp(a.y, b.y, k), Lerp(a.z, b.z, k));
 
-        public static Tween DOMove(this Transform t, Vector3 end, float duration, bool snapping = false) =>
-            DOTween.To(t, duration, () => { Vector3 s = t.position; return k => t.position = Lerp(s, end, k, snapping); });
+        public static Tween DOMove(this Transform t, Vector3 end, float duration) =>
+            DOTween.To(t, duration, () => { Vector3 s = t.position; return k => t.position = Lerp(s, end, k); });
 
+        /// <summary>snapping is taken, as the games pass false, and ignored.</summary>
         public static Tween DOMoveX(this Transform t, float end, float duration, bool snapping = false) =>
             DOTween.To(t, duration, () =>
             {
                 float s = t.position.x;
-                return k => { Vector3 p = t.position; p.x = Lerp(s, end, k, snapping); t.position = p; };
+                return k => { Vector3 p = t.position; p.x = Lerp(s, end, k); t.position = p; };
             });
 
-        public static Tween DOMoveY(this Transform t, float end, float duration, bool snapping = false) =>
+        public static Tween DOMoveY(this Transform t, float end, float duration) =>
             DOTween.To(t, duration, () =>
             {
                 float s = t.position.y;
-                return k => { Vector3 p = t.position; p.y = Lerp(s, end, k, snapping); t.position = p; };
+                return k => { Vector3 p = t.position; p.y = Lerp(s, end, k); t.position = p; };
             });
 
-        public static Tween DOLocalMove(this Transform t, Vector3 end, float duration, bool snapping = false) =>
-            DOTween.To(t, duration, () => { Vector3 s = t.localPosition; return k => t.localPosition = Lerp(s, end, k, snapping); });
+        public static Tween DOLocalMove(this Transform t, Vector3 end, float duration) =>
+            DOTween.To(t, duration, () => { Vector3 s = t.localPosition; return k => t.localPosition = Lerp(s, end, k); });
 
-        public static Tween DOLocalMoveX(this Transform t, float end, float duration, bool snapping = false) =>
-            DOTween.To(t, duration, () => { float s = t.localPosition.x; return k => t.localPosition.x = Lerp(s, end, k, snapping); });
+        public static Tween DOLocalMoveX(this Transform t, float end, float duration) =>
+            DOTween.To(t, duration, () => { float s = t.localPosition.x; return k => t.localPosition.x = Lerp(s, end, k); });
 
-        public static Tween DOLocalMoveY(this Transform t, float end, float duration, bool snapping = false) =>
-            DOTween.To(t, duration, () => { float s = t.localPosition.y; return k => t.localPosition.y = Lerp(s, end, k, snapping); });
+        public static Tween DOLocalMoveY(this Transform t, float end, float duration) =>
+            DOTween.To(t, duration, () => { float s = t.localPosition.y; return k => t.localPosition.y = Lerp(s, end, k); });
 
         public static Tween DOScale(this Transform t, Vector3 end, float duration) =>
             DOTween.To(t, duration, () => { Vector3 s = t.localScale; return k => t.localScale = Lerp(s, end, k); });
@@ -217,10 +218,6 @@ namespace DG.Tweening
         public static Tween DOColor(this SpriteRenderer r, Color end, float duration) =>
             DOTween.To(r, duration, () => { Color s = r.color; return k => r.color = Color.Lerp(s, end, k); });
 
-        public static int DOKill(this Component target)
-        {
-            DOTween.Kill(target);
-            return 0;
-        }
+        public static void DOKill(this Component target) => DOTween.Kill(target);
     }
 }

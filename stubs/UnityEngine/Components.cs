@@ -13,12 +13,10 @@ namespace UnityEngine
         public int sortingOrder;
     }
 
-    /// <summary>Plays no clips; it remembers the state it was told to play.</summary>
+    /// <summary>Plays no clips.</summary>
     public sealed class Animator : Behaviour
     {
-        public string state;
-
-        public void Play(string stateName) => state = stateName;
+        public void Play(string stateName) { }
     }
 
     public sealed class AudioClip : Object

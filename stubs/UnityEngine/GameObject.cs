@@ -111,7 +111,6 @@ namespace UnityEngine
 
         public T GetComponent<T>() => gameObjectRef.GetComponent<T>();
         public T GetComponentInChildren<T>() => gameObjectRef.GetComponentInChildren<T>();
-        public bool CompareTag(string value) => gameObjectRef.tag == value;
 
         /// <summary>Called by the engine each time the object becomes active in the scene.</summary>
         internal virtual void Activated() { }

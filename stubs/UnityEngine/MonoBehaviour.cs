@@ -55,16 +55,16 @@ namespace UnityEngine
 
     public sealed class WaitForFixedUpdate : YieldInstruction { }
 
-    /// <summary>A running routine: a stack of enumerators and what the top one waits for.</summary>
+    /// <summary>A running routine: its enumerator and what it waits for.</summary>
     public sealed class Coroutine : YieldInstruction
     {
-        readonly Stack<IEnumerator> stack = new Stack<IEnumerator>();
+        readonly IEnumerator routine;
         internal object waitingFor;
         internal float resumeAt;
         internal int lastFrame;
         internal bool done;
 
-        internal Coroutine(IEnumerator routine) { stack.Push(routine); }
+        internal Coroutine(IEnumerator routine) { this.routine = routine; }
 
         /// <summary>True when the routine can go on in the given phase of this frame.</summary>
         internal bool Ready(Type phase)
@@ -72,7 +72,6 @@ namespace UnityEngine
             if (done || lastFrame == Time.frameCount && !(waitingFor is WaitForEndOfFrame)) return false;
             switch (waitingFor)
             {
-                case Coroutine inner: return inner.done && phase == null;
                 case WaitForSeconds _: return phase == null && Time.time >= resumeAt - 1e-4f;
                 case YieldInstruction instruction: return instruction.GetType() == phase;
                 default: return phase == null;
@@ -82,20 +81,9 @@ namespace UnityEngine
         internal void Step(MonoBehaviour owner)
         {
             lastFrame = Time.frameCount;
-            while (stack.Count > 0)
+            if (routine.MoveNext())
             {
-                IEnumerator top = stack.Peek();
-                if (!top.MoveNext())
-                {
-                    stack.Pop();
-                    continue;
-                }
-                if (top.Current is IEnumerator nested)
-                {
-                    stack.Push(nested);
-                    continue;
-                }
-                waitingFor = top.Current;
+                waitingFor = routine.Current;
                 if (waitingFor is WaitForSeconds wait)
                     resumeAt = Time.time + wait.seconds;
                 return;

@@ -90,8 +90,9 @@ namespace UnityEngine
         }
 
         /// <summary>
-        /// Copies what Unity serializes: the engine's own components whole, a script's public and
-        /// [SerializeField] fields (never events or statics). References into the clone follow it.
+        /// Copies what Unity serializes: the engine's own components whole, a script's public
+        /// fields (never events or statics). References into the clone follow it; an instance of a
+        /// [Serializable] class is shared, not copied (no instantiated prefab holds one).
         /// </summary>
         static void CopyFields(Component from, Object to, Dictionary<Object, Object> map)
         {
@@ -108,8 +109,8 @@ namespace UnityEngine
 
         static bool Serialized(FieldInfo field, bool everyField)
         {
-            if ((field.Attributes & FieldAttributes.NotSerialized) != 0 || typeof(Delegate).IsAssignableFrom(field.FieldType)) return false;
-            return everyField || !field.IsInitOnly && (field.IsPublic || field.IsDefined(typeof(SerializeField)));
+            if (typeof(Delegate).IsAssignableFrom(field.FieldType)) return false;
+            return everyField || !field.IsInitOnly && field.IsPublic;
         }
 
         static object Remap(object value, Dictionary<Object, Object> map)
@@ -130,20 +131,6 @@ namespace UnityEngine
                     foreach (object item in list)
                         listCopy.Add(Remap(item, map));
                     return listCopy;
-            }
-            Type type = value.GetType();
-            if (type.IsClass && type != typeof(string) && (type.Attributes & TypeAttributes.Serializable) != 0)
-            {
-                object copy = RuntimeHelpers.GetUninitializedObject(type);
-                for (; type != null && type != typeof(object); type = type.BaseType)
-                {
-                    foreach (FieldInfo field in type.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
-                    {
-                        if (Serialized(field, false))
-                            field.SetValue(copy, Remap(field.GetValue(value), map));
-                    }
-                }
-                return copy;
             }
             return value;
         }

@@ -6,8 +6,6 @@ using System.Collections.Generic;
 
 namespace UnityEngine
 {
-    public enum ForceMode2D { Force, Impulse }
-
     public struct LayerMask
     {
         public int value;
@@ -30,13 +28,10 @@ namespace UnityEngine
             set => transform.position = new Vector3(value.x, value.y, transform.position.z);
         }
 
-        public void AddForce(Vector2 f, ForceMode2D mode = ForceMode2D.Force)
+        public void AddForce(Vector2 f)
         {
             if (isKinematic) return;
-            if (mode == ForceMode2D.Impulse)
-                velocity += f;
-            else
-                force += f;
+            force += f;
         }
 
         internal void Integrate(float dt)
@@ -96,7 +91,6 @@ namespace UnityEngine
     public class Collision2D
     {
         public Collider2D collider { get; internal set; }
-        public GameObject gameObject => collider.gameObject;
     }
 
     public static class Physics2D

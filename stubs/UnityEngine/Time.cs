@@ -9,7 +9,7 @@ namespace UnityEngine
         public static float time { get; internal set; }
         public static float deltaTime { get; internal set; }
         public static float fixedTime { get; internal set; }
-        public static float fixedDeltaTime { get; set; } = 0.02f;
+        public static float fixedDeltaTime { get; } = 0.02f;
         public static int frameCount { get; internal set; }
     }
 
@@ -19,7 +19,7 @@ namespace UnityEngine
         public static int height => 1080;
     }
 
-    public enum LogType { Error, Assert, Warning, Log, Exception }
+    public enum LogType { Log, Exception }
 
     public static class Application
     {
@@ -52,9 +52,6 @@ namespace UnityEngine
 
     [AttributeUsage(AttributeTargets.Field)]
     public class HideInInspector : Attribute { }
-
-    [AttributeUsage(AttributeTargets.Field)]
-    public class SerializeField : Attribute { }
 }
 
 namespace UnityEngine.Events
