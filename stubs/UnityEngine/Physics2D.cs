@@ -132,7 +132,7 @@ namespace UnityEngine
         static bool Contains(Collider2D c, Vector2 point)
         {
             Vector2 d = point - c.Center, e = c.Extents;
-            return c.IsCircle ? d.magnitude <= e.x : Math.Abs(d.x) <= e.x && Math.Abs(d.y) <= e.y;
+            return c.IsCircle ? d.magnitude < e.x : Math.Abs(d.x) < e.x && Math.Abs(d.y) < e.y;
         }
 
         /// <summary>The front collider (lowest z) under a world point, for the mouse.</summary>
