@@ -73,7 +73,7 @@ public class Host
 
     public void Down(string name)
     {
-        Input.SetPointer(Center(Find(name)));
+        Input.SetPointer(Find(name).transform.position);
         Input.SetMouseButton(0, true);
         Frame();
     }
@@ -106,12 +106,6 @@ public class Host
     {
         Input.SetKey(key, false);
         Frame();
-    }
-
-    static Vector2 Center(GameObject go)
-    {
-        Collider2D collider = go.GetComponent<Collider2D>();
-        return collider != null ? go.transform.TransformPoint(collider.offset) : go.transform.position;
     }
 
     /// <summary>The active object by name or Parent/Child path, with #N for the N-th match.</summary>

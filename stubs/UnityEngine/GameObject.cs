@@ -107,7 +107,7 @@ namespace UnityEngine
         public GameObject gameObject => gameObjectRef;
         public Transform transform => gameObjectRef.transform;
         public string tag { get => gameObjectRef.tag; set => gameObjectRef.tag = value; }
-        public override string name { get => gameObjectRef.name; set => gameObjectRef.name = value; }
+        public override string name => gameObjectRef.name;
 
         public T GetComponent<T>() => gameObjectRef.GetComponent<T>();
         public T GetComponentInChildren<T>() => gameObjectRef.GetComponentInChildren<T>();

@@ -45,11 +45,10 @@ namespace UnityEngine
     public abstract class Collider2D : Behaviour
     {
         public bool isTrigger;
-        public Vector2 offset;
 
         public Rigidbody2D attachedRigidbody => gameObject.GetComponentInParent<Rigidbody2D>();
 
-        internal Vector2 Center => transform.TransformPoint(offset);
+        internal Vector2 Center => transform.position;
 
         /// <summary>Half the box's width and height, or the circle's radius in x.</summary>
         internal abstract Vector2 Extents { get; }
