@@ -304,6 +304,7 @@ public class SinonymsGameScript : MainGameScript
 
                 // On a wrong pair both selections reset and every product is faded back in.
                 index = 0;
+                lastTargetIndex = -1;
                 // Daca nu este output greseala 
                 for (int i = 0; i < Products.Length; i++)
                 {

@@ -36,8 +36,9 @@ public class SinonymsGameScriptTest
         while (Word(other) / 2 == Word(0) / 2) other++;
         for (int i = 0; i < 3; i++)
         {
-            host.Click("product 1");
-            host.Click("product " + (other + 1));
+            // Nothing stays picked after a wrong pair, so its second product can start the next.
+            host.Click("product " + (i % 2 == 0 ? 1 : other + 1));
+            host.Click("product " + (i % 2 == 0 ? other + 1 : 1));
         }
         Assert.Equal(0, host.Status);
     }
