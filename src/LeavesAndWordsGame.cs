@@ -108,6 +108,9 @@ public class LeavesAndWordsGame : MainGameScript
     private void PutQ()
     {
         Resset();
+        // Only this word's m and n leaves answer: the last word's leaves are unhooked.
+        foreach (Transform leaf in Leaves.CurrentChild.transform)
+            leaf.gameObject.GetOrAddComponent<SequenceMouseEvent>().MouseEvent -= LeaveClicked;
         int indexRandom = ListRandom.getRandom();
         GetRandomWord = lvlIndex <= 4 ? (indexRandom == 0 ? new Randomizer(0,M_Letters.Length -1,true) : new Randomizer(0, N_Letters.Length - 1, true)) : new Randomizer(0, MN_Letters.Length - 1, true);
 

@@ -9,7 +9,8 @@ public class LeavesAndWordsGameTest
     [Fact]
     public void RightLettersWinAndWrongOnesLose()
     {
-        Host host = Play.Start("LeavesAndWordsGame");
+        // Seed 2 draws two words of one length, so the second word has the same leaves as the first.
+        Host host = Play.Start("LeavesAndWordsGame", 2);
         var game = host.Find("LeavesAndWordsGame").GetComponent<LeavesAndWordsGame>();
         // The covered leaves and the letter each hides (n or m), as the finished word shows them.
         List<(string leaf, string letter)> Hidden() => (from Transform leaf in game.Leaves.CurrentChild.transform
@@ -22,8 +23,8 @@ public class LeavesAndWordsGameTest
             host.Wait(1.5f);
             foreach (var (leaf, letter) in Hidden())
             {
-                host.Click(leaf);
                 host.Click("button " + letter);
+                host.Click(leaf);
             }
         }
         host.Wait(1.5f);
