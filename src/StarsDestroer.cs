@@ -7,11 +7,13 @@ using UnityEngine;
 public class StarsDestroer : MonoBehaviour
 {
     private float x;
+    private float startX;
 
     // Start is called before the first frame update
     void Start()
     {
         x = Random.Range(0.3f, 0.9f);
+        startX = transform.position.x;
         DoZigZagAnim();
     }
 
@@ -28,11 +30,9 @@ public class StarsDestroer : MonoBehaviour
     {
         // The names are swapped, since "left" is actually the larger x. The sway goes right first,
         // then left.
-        var left = transform.position.x + 0.5f;
-        var right = transform.position.x - 0.5f;
+        var left = startX + 0.5f;
+        var right = startX - 0.5f;
 
-        // Each new call reads the current position again, so the sway centre moves by 0.5 each
-        // cycle.
         transform.DOMoveX(left, x).SetEase(Ease.Linear).OnComplete(
             () => transform.DOMoveX(right, x).SetEase(Ease.Linear).OnComplete(DoZigZagAnim));
     }

@@ -23,6 +23,7 @@ public class StarsTest
         for (int i = 0; i < 100; i++, host.Wait(0.02f))
             xs.Add(star.position.x);
         Assert.True(xs.Max() > start.x + 0.4f && xs.Min() < start.x - 0.4f);
+        Assert.True(xs.Max() - xs.Min() < 1.01f); // about the x where it started, with no drift
         Assert.True(star.position.y > start.y + 1);
         Assert.Equal(5, Stars().Count);
 
