@@ -354,6 +354,7 @@ public class SinonymsGameScript : MainGameScript
             }
 
             index = 0;
+            lastTargetIndex = -1;
             canClick = true;
             if (stageIndex >= 2)
                 DoNext();

@@ -7,7 +7,8 @@ public class SinonymsGameScriptTest
     [Fact]
     public void SynonymPairsWinAndThreeWrongPairsLose()
     {
-        Host host = Play.Start("SinonymsGameScript");
+        // On seed 30 the second round starts on the product that ended the first.
+        Host host = Play.Start("SinonymsGameScript", 30);
         var game = host.Find("SinonymsGameScript").GetComponent<SinonymsGameScript>();
         uint Word(int i) => game.Products[i].GetComponentInChildren<ObjectSequence>().CurrentChildIndex;
         for (int round = 0; round < game.ToAsk; round++)
@@ -20,10 +21,8 @@ public class SinonymsGameScriptTest
             Assert.Equal(2, pairs.Count);
             foreach (var (a, b) in pairs)
             {
-                // A click on the product clicked last would deselect it, so that one goes second.
-                int first = game.lastTargetIndex == a ? b : a;
-                host.Click("product " + (first + 1));
-                host.Click("product " + (a + b - first + 1));
+                host.Click("product " + (a + 1));
+                host.Click("product " + (b + 1));
                 host.Wait(3.5f);
             }
         }
