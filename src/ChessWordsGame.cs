@@ -107,6 +107,7 @@ public class ChessWordsGame : MainGameScript
     {
         stepIndex = 0;
         RightWordsIndex.Clear();
+        UsedPieces.Clear();
 
         for (int i = 0; i < LeftWordsSequence.Length; i++)
         {

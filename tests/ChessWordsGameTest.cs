@@ -12,6 +12,12 @@ public class ChessWordsGameTest
         for (int round = 0; round < game.ToAsk; round++)
         {
             host.Wait(3);
+            if (round == 1)
+            {
+                // A wrong piece, matched in the first round, opens again after the next match.
+                host.Click("right piece " + (Partner(1) + 1));
+                host.Wait(1.6f);
+            }
             for (int step = 0; step < 4; step++)
             {
                 host.Click((step % 2 == 0 ? "right word " : "right piece ") + (Partner(step) + 1));
