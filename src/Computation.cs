@@ -36,9 +36,9 @@ public class Computation : MonoBehaviour
     {
         Vector2 vel;
         vel.x = rb2d.velocity.x;
-        // Halves its own vertical speed and adds a third of the other body's, then goes at the
-        // fixed speed set in speed.
-        vel.y = rb2d.velocity.y / 2 + coll.collider.attachedRigidbody.velocity.y / 3;
+        // Halves its own vertical speed and adds a third of the other body's (none off a wall with
+        // no body), then goes at the fixed speed set in speed.
+        vel.y = rb2d.velocity.y / 2 + (coll.collider.attachedRigidbody ? coll.collider.attachedRigidbody.velocity.y / 3 : 0);
         rb2d.velocity = vel.normalized * speed;
     }
 

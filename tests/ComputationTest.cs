@@ -22,5 +22,10 @@ public class ComputationTest
         host.Wait(1);
         Assert.Equal(expected, ball.velocity);
         Assert.True(ball.position.y > paddle.position.y);
+
+        // A wall with no body of its own: the ball leaves it at its speed too.
+        Scenes.Kit.Make("Wall", null, ball.position.x + System.Math.Sign(push.x), ball.position.y).AddComponent<BoxCollider2D>().size = new Vector2(1, 20);
+        host.Wait(0.5f);
+        Assert.Equal(speed, ball.velocity.magnitude, 3);
     }
 }
