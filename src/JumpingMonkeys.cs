@@ -140,10 +140,12 @@ public class JumpingMonkeys : MainGameScript
 
                     currentMonkey.GetComponent<ObjectSequence>().setCurrentChildIndex(2);
                     // If nothing is hit first, the fall ends 4 units below the take-off height and
-                    // counts as a miss.
+                    // counts as a miss, unless the last banana was taken on the way.
                     currentMonkey.transform.DOMoveY(monkeyInitialY - 4, monkeyJumpSpeed * 1.5f).SetEase(Ease.InQuad).
                                    OnComplete(() =>
                     {
+                        if (isEnd)
+                            return;
                         Debug.Log("MONKEY FELL");
                         sManager.Play(badFXClip);
                         if (lifeHUD.decreaseLifes() <= 0)

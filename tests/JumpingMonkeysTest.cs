@@ -1,3 +1,4 @@
+using System.Linq;
 using UnityEngine;
 using Xunit;
 
@@ -17,16 +18,20 @@ public class JumpingMonkeysTest
         host.Wait(3);
         Assert.Equal(1, host.Status);
 
-        host = Play.Start("JumpingMonkeys");
-        // Jumping once the monkey has paced away from the stack is a fall each time.
-        for (int i = 0; i < 3; i++)
+        // Jumping once the monkey has paced away from the stack is a fall each time; a last fall
+        // that takes the last banana (moved to the top of that jump) on its way still wins.
+        foreach (bool lastBanana in new[] { false, true })
         {
-            host.Wait(1.5f);
-            host.Key(KeyCode.Space);
-            host.Wait(1.5f);
+            host = Play.Start("JumpingMonkeys");
+            for (int i = 0; i < 3; i++)
+            {
+                if (lastBanana && i == 2) host.Find("LastBanana").transform.position = new Vector3(-1.5f, 2.2f, 0);
+                host.Wait(1.5f);
+                host.Key(KeyCode.Space);
+                host.Wait(1.5f);
+            }
+            Assert.Equal(lastBanana ? 1 : 0, host.Status);
+            Assert.Equal(lastBanana ? 1 : 0, host.Find("Lives").transform.Cast<Transform>().Count(life => life.gameObject.activeSelf));
         }
-        Assert.Equal(0, host.Status);
-        foreach (Transform life in host.Find("Lives").transform)
-            Assert.False(life.gameObject.activeSelf);
     }
 }
