@@ -118,9 +118,10 @@ public class ShootPentagons : MonoBehaviour
 
     public void RemoveGoodPentagons()
     {
+        if (isEndLevel) return;
         goodPentagons--;
-        // Uses <= 0 because falling pentagons can push the counter below zero; isEndLevel stops
-        // further shooting.
+        // Falling pentagons of any kind count down too; isEndLevel stops further shooting and
+        // counting, so the level ends once.
         if (goodPentagons <= 0)
         {
             isEndLevel = true;

@@ -16,7 +16,9 @@ public class ShootPentagonsLevelManagerTest
             var level = host.Find("Level" + (l + 1) + "(Clone)").GetComponent<ShootPentagons>();
             ObjectSequence[] good = level.pentagons.Where(p => p.CurrentChildIndex == 0).ToArray();
             Assert.Equal(good.Length, level.goodPentagons);
-            foreach (ObjectSequence pentagon in good)
+            // In the second level the stone is shot from under the good pentagon on it: both fall
+            // off, and the level ends once.
+            foreach (ObjectSequence pentagon in l == 0 ? good : level.pentagons.Take(2))
             {
                 // A click shoots where it points; Space shoots where the pointer is.
                 if (l == 0)
@@ -26,7 +28,7 @@ public class ShootPentagonsLevelManagerTest
                     host.Move(pentagon.transform.position.x, pentagon.transform.position.y);
                     host.Key(KeyCode.Space);
                 }
-                host.Wait(1.5f);
+                host.Wait(2.5f);
             }
             Assert.Equal(0, level.goodPentagons);
             Assert.Equal(1u, level.hipoHead.CurrentChildIndex);
