@@ -111,13 +111,13 @@ public class SimpleWordSequence : MainGameScript
 
 
         // If all three bushes show the same letter, the round is thrown away and redrawn.
-        // ActivedBushes is never cleared, so the destroyed objects stay in the list.
         if (AreTheSame(Letters))
         {
             foreach (GameObject go in ActivedBushes)
             {
                 Destroy(go.gameObject);
             }
+            ActivedBushes.Clear();
 
             DoStart();
         }
@@ -269,6 +269,7 @@ public class SimpleWordSequence : MainGameScript
         {
             Destroy(go.gameObject);
         }
+        ActivedBushes.Clear();
 
         maxIndex = 0;
     }
