@@ -233,10 +233,11 @@ public class BirdLaunchinPlanes : MainGameScript
         sManager.Play(clickFXClip);
 
         currentPlane.transform.parent = null;
-        // Two separate ColliderEventSystem components are added: one handles trigger events and
-        // the other handles collisions.
-        currentPlane.AddComponent<ColliderEventSystem>().TriggerEntered += PlaneColliderEntered;
-        currentPlane.AddComponent<ColliderEventSystem>().ColliderEntered += WallHit;
+        // One ColliderEventSystem handles both the trigger events and the collisions, so landing
+        // removes both handlers with it.
+        ColliderEventSystem planeEvents = currentPlane.AddComponent<ColliderEventSystem>();
+        planeEvents.TriggerEntered += PlaneColliderEntered;
+        planeEvents.ColliderEntered += WallHit;
         Geom.launchObj(currentPlane, currentPlane.transform.position, launchTarget.position, launchVelocity);
     }
 
