@@ -75,9 +75,9 @@ public class HedgehogFindSylabes : MonoBehaviour
                 else
                 {
                     cells[index].arrow.Rotate(new Vector3(0, 0, 90));
-                    // Euler angles can read 360 instead of 0 after rotation, so both values mean a
-                    // full turn.
-                    if (cells[index].arrow.eulerAngles.z == 0 || cells[index].arrow.eulerAngles.z == 360)
+                    // Euler angles can read a little off 0, or 360, after rotation, so the angle is
+                    // rounded and both 0 and 360 mean a full turn.
+                    if (System.Math.Round(cells[index].arrow.eulerAngles.z) % 360 == 0)
                     {
                         Destroy(cells[index].arrow.gameObject);
                         cells[index].arrow = null;
