@@ -266,7 +266,7 @@ public class WordsAndMusicalNotesGame : MainGameScript
                 CorrectedIndex++;
 
                 Debug.Log("Good!");
-                lastTarget.transform.DOScale(1f, 0.3f).SetDelay(0.3f);
+                MyLetter.transform.parent.transform.GetChild(0).transform.DOScale(1f, 0.3f).SetDelay(0.3f);
                 MyLetter.GetComponent<BoxCollider2D>().enabled = false;
                 sManager.Play(goodFXClip);
                 Instantiate(StarsFX, MyLetter.transform.position, Quaternion.identity);
@@ -291,7 +291,7 @@ public class WordsAndMusicalNotesGame : MainGameScript
 
                 Buttons[btnIndex].transform.DOScale(1f, 0.2f).SetEase(Ease.OutBack).SetDelay(0.3f);
                 Debug.Log("Bad");
-                lastTarget.transform.DOScale(1f, 0.3f).SetDelay(0.3f);
+                MyLetter.transform.parent.transform.GetChild(0).transform.DOScale(1f, 0.3f).SetDelay(0.3f);
                 sManager.Play(badFXClip);
                 // A wrong pairing costs one life; at zero the round ends as a loss and the
                 // selection flags are left as they are.
