@@ -122,6 +122,8 @@ public class MazeRunnerLevelManager : MainGameScript
             if(lifeHUD.decreaseLifes() <= 0)
             {
                 Debug.Log("END GAME BAD");
+                // The game is over, so the failed level is not reloaded.
+                currentLevel.LevelDone -= levelDone;
                 die(0);
             }
         }

@@ -125,6 +125,8 @@ public class WakeCoalaLevelManager : MainGameScript
             {
                 Debug.Log("END GAME BAD");
                 //game no OKAY, user has failed all times
+                //the game is over, so the failed level is not reloaded
+                this.currentLevel.LevelDone -= this.levelDone;
                 die(0);
 			}
 		}
