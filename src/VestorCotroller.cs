@@ -136,6 +136,7 @@ public class VestorCotroller : MonoBehaviour
             if(col.gameObject != gameObject)
             {
                 grounded = true;
+                lastGroundedPosition = transform.position;
                 if (!isGrounded && Landed!=null)
                     Landed(col);
                 break;
