@@ -22,6 +22,7 @@ public class StarsDestroer : MonoBehaviour
     {
         if (transform.position.y >= 6.5)
         {
+            transform.DOKill();
             Destroy(gameObject);
         }
     }
