@@ -160,12 +160,12 @@ public class BirdLaunchinPlanes : MainGameScript
         if (index == 0)
         {
             Debug.Log("END GAME BAD");
-            die(0); // lose
+            die((int)FeedbackType.Die); // lose
         }
         else
         {
             Debug.Log("END GAME GOOD");
-            die(1); // win
+            die((int)FeedbackType.Good); // win
         }
     }
 

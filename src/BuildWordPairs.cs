@@ -244,7 +244,7 @@ public class BuildWordPairs : MainGameScript
                 if(this.lifeHUD.decreaseLifes() <= 0)
                 {
                     Debug.Log("END GAME BAD");
-                    die(0);
+                    die((int)FeedbackType.Die);
                 }
             }
         }
@@ -300,7 +300,7 @@ public class BuildWordPairs : MainGameScript
         {
             this.canClick = false;
             Debug.Log("END GAME GOOD");
-            die(1);
+            die((int)FeedbackType.Good);
             return;
         }
 

@@ -68,7 +68,7 @@ public class CatGameScript : MainGameScript
             {
                 StopAllCoroutines();
                 isEnd = true;
-                die(0);
+                die((int)FeedbackType.Die);
             }
             
         }
@@ -127,7 +127,7 @@ public class CatGameScript : MainGameScript
             isEnd = true;
             Level.gameObject.SetActive(false);
             Debug.Log("END GAME GOOD!");
-            die(1);
+            die((int)FeedbackType.Good);
         }
         else
         {

@@ -184,7 +184,7 @@ public class CatsSwinging : MainGameScript
                 swings[0].transform.DOKill( );
                 swings[1].transform.DOKill( );
                 Debug.Log( "END GAME GOOD" );
-                die( 1 );
+                die( ( int )FeedbackType.Good );
             }
             else
             {
@@ -238,7 +238,7 @@ public class CatsSwinging : MainGameScript
             swings[0].transform.DOKill( );
             swings[1].transform.DOKill( );
             Debug.Log( "END GAME BAD" );
-            die( 0 );
+            die( ( int )FeedbackType.Die );
         }
         else
         {

@@ -267,7 +267,7 @@ public class ChessWordsGame : MainGameScript
                 .OnComplete(() => {
                     this.sManager.Play(badFXClip);
                     if (lifeHud.decreaseLifes() <= 0)
-                        die(0);
+                        die((int)FeedbackType.Die);
                     else
                     {
                         RightChessPieces[value].transform.DOLocalMoveX(-1.768317f, 0.5f)
@@ -302,6 +302,6 @@ public class ChessWordsGame : MainGameScript
     {
         canClick = false;
         Debug.Log("END GAME GOOD!");
-        die(1);
+        die((int)FeedbackType.Good);
     }
 }

@@ -152,7 +152,7 @@ public class JumpingMonkeys : MainGameScript
                         {
                             isEnd = true;
                             Debug.Log("END GAME BAD");
-                            die(0);
+                            die((int)FeedbackType.Die);
                             return;
                         }
                         // The fallen monkey is destroyed, so its handler is removed before a fresh
@@ -238,7 +238,7 @@ public class JumpingMonkeys : MainGameScript
                     else
                     {
                         Debug.Log("TOP REACHED WITH AT LEAST 1 BANANA, END GAME GOOD");
-                        die(1);
+                        die((int)FeedbackType.Good);
                     }
                 }
                 else
@@ -251,12 +251,12 @@ public class JumpingMonkeys : MainGameScript
 
     void EndGameBad()
     {
-        die(0);
+        die((int)FeedbackType.Die);
     }
 
     void GoodEffectDone(ParticleSystemEvent target)
     {
         Debug.Log("END GAME GOOD");
-        die(1);
+        die((int)FeedbackType.Good);
     }
 }

@@ -106,7 +106,7 @@ public class MazeRunnerLevelManager : MainGameScript
         else
         {
             Debug.Log("End game good!");
-            die(1);
+            die((int)FeedbackType.Good);
         }
 
     }
@@ -124,7 +124,7 @@ public class MazeRunnerLevelManager : MainGameScript
                 Debug.Log("END GAME BAD");
                 // The game is over, so the failed level is not reloaded.
                 currentLevel.LevelDone -= levelDone;
-                die(0);
+                die((int)FeedbackType.Die);
             }
         }
         else if(soundType == 1)

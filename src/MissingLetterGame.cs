@@ -104,7 +104,7 @@ public class MissingLetterGame : MainGameScript
                                     Buttons[targetIndex].GetComponent<BoxCollider2D>().enabled = false;
                                     sManager.Play(badFXClip);
                                     if (lifeHud.decreaseLifes() <= 0)
-                                        die(0);
+                                        die((int)FeedbackType.Die);
                                 }
                             });
 
@@ -159,6 +159,6 @@ public class MissingLetterGame : MainGameScript
     private void DoEnd()
     {
         Debug.Log("END GAME GOOD!");
-        die(1);
+        die((int)FeedbackType.Good);
     }
 }

@@ -118,7 +118,7 @@ public class MusicAndNotesGameScript : MainGameScript
 
                 if (remainingLifes <= 0)
                 {
-                    die(0);
+                    die((int)FeedbackType.Die);
                 }
                 else
                 {
@@ -160,7 +160,7 @@ public class MusicAndNotesGameScript : MainGameScript
         //setup the end game with success
         Debug.Log("END GAME GOOD!");
         StopAllCoroutines();
-        die(1);
+        die((int)FeedbackType.Good);
 
     }
 

@@ -114,7 +114,7 @@ public class OwlSylabelCounter : MainGameScript
                         // Stops waitForAllTweens so putQ can't start a new question after the game
                         // is lost.
                         StopAllCoroutines();
-                        die(0);
+                        die((int)FeedbackType.Die);
                     }
                     else
                     {
@@ -162,7 +162,7 @@ public class OwlSylabelCounter : MainGameScript
         {
             canClick = false;
             Debug.Log("end game good!");
-            die(1);
+            die((int)FeedbackType.Good);
             return;
         }
 

@@ -171,7 +171,7 @@ public class SentenceMissingStringIssueGame : MainGameScript
                 int lifes = lifeHud.decreaseLifes();
                 if (lifes <= 0)
                 {
-                    die(0);
+                    die((int)FeedbackType.Die);
                 }
             }
         });
@@ -179,7 +179,7 @@ public class SentenceMissingStringIssueGame : MainGameScript
 
     private void DoEnd()
     {
-        die(1);
+        die((int)FeedbackType.Good);
     }
 
     private bool CheckStrings(string wordString, string BtnString)

@@ -242,7 +242,7 @@ public class SimpleWordSequence : MainGameScript
             sManager.Play(badFXClip);
             if(lifeHud.decreaseLifes() <= 0)
             {
-                die(0);
+                die((int)FeedbackType.Die);
                 return;
             }
         }
@@ -277,7 +277,7 @@ public class SimpleWordSequence : MainGameScript
     void DoEndGame()
     {
         Debug.Log("END GAME GOOD!");
-        die(1);
+        die((int)FeedbackType.Good);
     }
 
     void MushRoomTransform(int index) {

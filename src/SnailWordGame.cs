@@ -281,7 +281,7 @@ public class SnailWordGame : MainGameScript
             if (lifeHud.decreaseLifes() <= 0)
             {
                 Debug.Log("END GAME BAD!");
-                die(0);
+                die((int)FeedbackType.Die);
                 return;
             }
             Debug.Log("BAD!");
@@ -294,7 +294,7 @@ public class SnailWordGame : MainGameScript
     {
         CanClick = false;
         Debug.Log("END GAME GOOD!");
-        die(1);
+        die((int)FeedbackType.Good);
     }
 
     IEnumerator UndisplaySnails(int index)

@@ -88,7 +88,7 @@ public class VestorMainGameScript : MainGameScript
 
         if(other.tag == "Finish") {
         Debug.Log("END GAME GOOD!");
-        die(1);
+        die((int)FeedbackType.Good);
         return;
         }
     }
@@ -127,7 +127,7 @@ public class VestorMainGameScript : MainGameScript
             if(lifeHUD.decreaseLifes() <= 0)
             {
                 Debug.Log("END GAME BAD");
-                die(0);
+                die((int)FeedbackType.Die);
                 return;
             }
         }
@@ -136,6 +136,6 @@ public class VestorMainGameScript : MainGameScript
     void DoEndGame()
     {
         Debug.Log("END GAME GOOD!");
-        die(1);
+        die((int)FeedbackType.Good);
     }
 }

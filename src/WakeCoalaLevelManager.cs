@@ -106,7 +106,7 @@ public class WakeCoalaLevelManager : MainGameScript
 
             Debug.Log("End game good!");
 			// Reached only after the last level succeeds.
-			die(1);
+			die((int)FeedbackType.Good);
 		}
 	}
 	/*
@@ -127,7 +127,7 @@ public class WakeCoalaLevelManager : MainGameScript
                 //game no OKAY, user has failed all times
                 //the game is over, so the failed level is not reloaded
                 this.currentLevel.LevelDone -= this.levelDone;
-                die(0);
+                die((int)FeedbackType.Die);
 			}
 		}
 

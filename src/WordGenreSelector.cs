@@ -150,7 +150,7 @@ public class WordGenreSelector : MainGameScript
                 // On the last life, die(0) runs and the method returns before DoComplete is
                 // scheduled, so no further round starts.
                 if(lifeHUD.decreaseLifes() <= 0){
-                  die(0);
+                  die((int)FeedbackType.Die);
                   return;
                 }
 
@@ -179,7 +179,7 @@ public class WordGenreSelector : MainGameScript
                 sManager.Play(badFXClip);
 
                 if(lifeHUD.decreaseLifes() <= 0){
-                  die(0);
+                  die((int)FeedbackType.Die);
                   return;
                 }
 
@@ -245,7 +245,7 @@ public class WordGenreSelector : MainGameScript
         if(Asked >= ToAsk){
             canClick = false;
             Debug.Log("END GAME GOOD!");
-            die(1);
+            die((int)FeedbackType.Good);
         }
 
 

@@ -297,7 +297,7 @@ public class WordsAndMusicalNotesGame : MainGameScript
                 // selection flags are left as they are.
                 if (lifeHud.decreaseLifes() <= 0)
                 {
-                    die(0);
+                    die((int)FeedbackType.Die);
                     return;
                 }
 
@@ -356,7 +356,7 @@ public class WordsAndMusicalNotesGame : MainGameScript
 
                 if (lifeHud.decreaseLifes() <= 0)
                 {
-                    die(0);
+                    die((int)FeedbackType.Die);
                     return;
                 }
 
@@ -374,7 +374,7 @@ public class WordsAndMusicalNotesGame : MainGameScript
 
             Debug.Log("END GAME GOOD!");
 
-            die(1);
+            die((int)FeedbackType.Good);
         }
         else
         {
@@ -513,7 +513,7 @@ public class WordsAndMusicalNotesGame : MainGameScript
 
             if (lifeHud.decreaseLifes() <= 0)
             {
-                die(0);
+                die((int)FeedbackType.Die);
                 return;
             }
         }
