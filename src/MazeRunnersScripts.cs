@@ -227,7 +227,7 @@ public class MazeRunner : MonoBehaviour {
 		Vector3 direction = newRotation - this.rockarel.position;
 		// Converts the direction to degrees, minus 90, so a sprite facing up points along the
 		// move; moving right gives -90.
-		Quaternion rotation = Quaternion.AngleAxis(Mathf.Atan2(direction.y, direction.x) * 180 / Mathf.PI - 90, Vector3.forward);
+		Quaternion rotation = Quaternion.AngleAxis(Mathf.Atan2(direction.y, direction.x) * Mathf.Rad2Deg - 90, Vector3.forward);
 		this.rockarel.rotation = rotation;
 	}
 
