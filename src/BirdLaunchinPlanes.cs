@@ -319,7 +319,7 @@ public class BirdLaunchinPlanes : MainGameScript
                     staticPlanesList.Remove(launchPlaneType);
                 }
 
-                var planeFade = Instantiate(poofEffectPrefab, launchPlaneType.transform.position, Quaternion.identity);
+                Instantiate(poofEffectPrefab, launchPlaneType.transform.position, Quaternion.identity);
                 Destroy(launchPlaneType.gameObject);
                 currentProgressBarFillAmount += progressBarFillAmount;
             }

@@ -121,11 +121,11 @@ public class LeavesAndWordsGame : MainGameScript
             WordIndex = GetRandomWord.getRandom();
             if (lvlIndex <= 4)
             {
-                Word = indexRandom == 0 ? M_Letters[WordIndex].ToLower().ToString() : N_Letters[WordIndex].ToLower().ToString();
+                Word = indexRandom == 0 ? M_Letters[WordIndex].ToLower() : N_Letters[WordIndex].ToLower();
             }
             else
             {
-                Word = MN_Letters[WordIndex].ToLower().ToString();
+                Word = MN_Letters[WordIndex].ToLower();
             }
         } while (UsedWords.Contains(Word));
 
@@ -183,7 +183,7 @@ public class LeavesAndWordsGame : MainGameScript
             {
                 // Letter children are found by object name, so each must be named after its
                 // lowercase letter, diacritics included.
-                if (Letters.transform.GetChild(j).name.ToString() == Word[i].ToString())
+                if (Letters.transform.GetChild(j).name == Word[i].ToString())
                 {
                     Letters.setCurrentChildIndex(j);
                     break;
@@ -191,7 +191,7 @@ public class LeavesAndWordsGame : MainGameScript
             }
             // Each m or n leaf becomes clickable and its letter is hidden at scale zero;
             // HiddenLetter and BadLeaf keep only the last one.
-            if (Letters.CurrentChild.name.ToString() == N || Letters.CurrentChild.name.ToString() == M)
+            if (Letters.CurrentChild.name == N || Letters.CurrentChild.name == M)
             {
             
                 LeavesSequence[i].gameObject.GetOrAddComponent<SequenceMouseEvent>().MouseEvent += LeaveClicked;
@@ -205,7 +205,7 @@ public class LeavesAndWordsGame : MainGameScript
 
                 if (lvlIndex <= 4)
                 {
-                    switch (Letters.CurrentChild.name.ToString())
+                    switch (Letters.CurrentChild.name)
                     {
                         case "n":
                             letterIndex = 0;
@@ -241,7 +241,7 @@ public class LeavesAndWordsGame : MainGameScript
     {
         foreach (GameObject obj in SpawnedLetters)
         {
-            Destroy(obj.gameObject);
+            Destroy(obj);
         }
         // Spawned letters are already destroyed; HiddenLetter was reparented to the leaf after a
         // right answer, so it is destroyed separately.
@@ -335,7 +335,7 @@ public class LeavesAndWordsGame : MainGameScript
         GameObject CurrentChild = ThisTarget.CurrentChild.transform.GetChild(0).gameObject;
         ObjToMove = ThisTarget.CurrentChild.transform.GetChild(0).GetComponent<ObjectSequence>().CurrentChild.gameObject;
 
-        if (ThisTarget.CurrentChild.transform.GetChild(0).GetComponent<ObjectSequence>().CurrentChild.name.ToString().ToLower() == N)
+        if (ThisTarget.CurrentChild.transform.GetChild(0).GetComponent<ObjectSequence>().CurrentChild.name.ToLower() == N)
         {
             // Any letter other than n counts as m here.
             letterIndex = 0;

@@ -94,7 +94,7 @@ public class SentenceMissingStringIssueGame : MainGameScript
             btnIndex = System.Array.IndexOf(BtnSequence, target);
             ButtonsTransform(btnIndex);
             sManager.Play(clickFXClip);
-            bString = BtnSequence[btnIndex].CurrentChild.name.ToString();
+            bString = BtnSequence[btnIndex].CurrentChild.name;
             downSelected = true;
 
             if (upSelected)

@@ -115,7 +115,7 @@ public class SimpleWordSequence : MainGameScript
         {
             foreach (GameObject go in ActivedBushes)
             {
-                Destroy(go.gameObject);
+                Destroy(go);
             }
             ActivedBushes.Clear();
 
@@ -144,7 +144,7 @@ public class SimpleWordSequence : MainGameScript
 
             // Bush and mushroom are compared by their current child's name in lowercase, so "A"
             // and "a" count as a match.
-            BushesLetterString = $"{SelecterBushes.CurrentChild.name}".ToLower();
+            BushesLetterString = SelecterBushes.CurrentChild.name.ToLower();
             BusheSequence = SelecterBushes;
             sManager.Play(clickFXClip);
 
@@ -167,7 +167,7 @@ public class SimpleWordSequence : MainGameScript
         {
             int index = System.Array.IndexOf(MushRooms, target);
 
-            MushRoomString = $"{MushRooms[index].CurrentChild.name}".ToLower();
+            MushRoomString = MushRooms[index].CurrentChild.name.ToLower();
             MushRoomTransform(index);
             sManager.Play(clickFXClip);
             MushRoomsSelected = true;
@@ -267,7 +267,7 @@ public class SimpleWordSequence : MainGameScript
         yield return new WaitForSeconds(0.5f);
         foreach (GameObject go in ActivedBushes)
         {
-            Destroy(go.gameObject);
+            Destroy(go);
         }
         ActivedBushes.Clear();
 

@@ -209,8 +209,8 @@ public class SnailWordGame : MainGameScript
     {
         SnailIndex snailSimbolIndex = Snail.GetComponent<SnailIndex>();
         SnailIndex buttonSimbolIndex = Buttons[targetIndex].GetComponent<SnailIndex>();
-        string s1 = snailSimbolIndex.simbol.ToString();
-        string s2 = buttonSimbolIndex.simbol.ToString();
+        string s1 = snailSimbolIndex.simbol;
+        string s2 = buttonSimbolIndex.simbol;
         if (s1.Equals(s2))
         {
             Debug.Log("GOOD!");
@@ -224,7 +224,7 @@ public class SnailWordGame : MainGameScript
             {
                 downIndex++;
             }
-            lasTarget.transform.DOScale(1f, 0.3f).SetDelay(0.3f); ;
+            lasTarget.transform.DOScale(1f, 0.3f).SetDelay(0.3f);
             // Disabling the collider stops a filled snail from being selected again.
             Snail.GetComponent<BoxCollider2D>().enabled = false;
             sManager.Play(goodFXClip);

@@ -84,7 +84,7 @@ public class WordSubStringGame : MainGameScript
 
         groupIndex = Random.Range(0, LetterGroups.Length);
 
-        ThisWord.Add(LetterGroups[groupIndex].ToLower() + "");
+        ThisWord.Add(LetterGroups[groupIndex].ToLower());
 
         // Two word slots get a word with the target group; the two slots are drawn from separate
         // randomizer picks.
@@ -96,8 +96,8 @@ public class WordSubStringGame : MainGameScript
             {
                 WordIndex = WordRandom.getRandom(false);
                 Words[wIndex].setCurrentChildIndex(WordIndex);
-                WordStringName = Words[wIndex].CurrentChild.name.ToLower() + "";
-                NeededString = LetterGroups[groupIndex].ToLower() + "";
+                WordStringName = Words[wIndex].CurrentChild.name.ToLower();
+                NeededString = LetterGroups[groupIndex].ToLower();
             } while (!Exist(WordStringName, NeededString));
 
             Words[wIndex].setCurrentChildIndex(WordIndex);
@@ -115,15 +115,15 @@ public class WordSubStringGame : MainGameScript
                 {
                     WordIndex = WordRandom.getRandom(false);
                     Words[i].setCurrentChildIndex(WordIndex);
-                    WordStringName = Words[i].CurrentChild.name.ToLower() + "";
-                    NeededString = LetterGroups[groupIndex].ToLower() + "";
+                    WordStringName = Words[i].CurrentChild.name.ToLower();
+                    NeededString = LetterGroups[groupIndex].ToLower();
 
                     for (int k = 0; k < LetterGroups.Length; k++)
                     {
                         // If a word holds several groups, the last group in LetterGroups order is
                         // the one recorded.
                         if (WordStringName.Contains(LetterGroups[k]))
-                            lastString = LetterGroups[k].ToLower() + "";
+                            lastString = LetterGroups[k].ToLower();
                     }
                 } while (WordStringName.Contains(NeededString) || UsedStrings.Contains(lastString));
 
@@ -153,7 +153,7 @@ public class WordSubStringGame : MainGameScript
         canClick = true;
         // Picks the group shown next from those still pending, then removes it.
         lacatIndex = Random.Range(0, LacatLetters.Count);
-        lacatString = LacatLetters[lacatIndex] + "";
+        lacatString = LacatLetters[lacatIndex];
 
         switch (lacatString)
         {
@@ -191,7 +191,7 @@ public class WordSubStringGame : MainGameScript
         {
             for (int k = 0; k < LacatLetterSequence[i].transform.childCount; k++)
             {
-                if (lacatString[i].ToString() == LacatLetterSequence[i].transform.GetChild(k).name + "")
+                if (lacatString[i].ToString() == LacatLetterSequence[i].transform.GetChild(k).name)
                 {
                     LacatLetterSequence[i].setCurrentChildIndex(k);
                 }
@@ -214,7 +214,7 @@ public class WordSubStringGame : MainGameScript
         {
             if (canClick)
             {
-                string WordName = target.CurrentChild.name.ToLower() + "";
+                string WordName = target.CurrentChild.name.ToLower();
 
                 // Input closes until SetLacatGroup reopens it after a correct pick; a wrong pick
                 // reopens it at once.
