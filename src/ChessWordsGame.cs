@@ -35,7 +35,7 @@ public class ChessWordsGame : MainGameScript
     /// Never cleared, so a word shown in one round is never drawn again in a later round.
     /// </summary>
     List<Index> usedIndexes = new List<Index>();
-    List<int> LeftIndexes = new List<int>();
+    List<int> ShownRightIndexes = new List<int>();
     List<GameObject> UsedPieces = new List<GameObject>();
 
     public ParticleSystemCleaner StarsFX;
@@ -111,11 +111,11 @@ public class ChessWordsGame : MainGameScript
 
         for (int i = 0; i < LeftWordsSequence.Length; i++)
         {
-            // IsEven is true for odd values, so this keeps only unused even indices. The pool must
-            // hold enough of them for every round, or this loop never ends.
+            // Keeps only unused even indices. The pool must hold enough of them for every round, or
+            // this loop never ends.
             do {
                 WordIndex = WordsRandom.getRandom();
-            } while (IsEven(WordIndex) || (usedIndexes.Contains(new Index { index = WordIndex })));
+            } while (IsOdd(WordIndex) || (usedIndexes.Contains(new Index { index = WordIndex })));
             LeftWordsSequence[i].setCurrentChildIndex(WordIndex);
             usedIndexes.Add(new Index { index = WordIndex });
             // The partner sits one index later; for example, left word 4 pairs with right word 5.
@@ -126,7 +126,7 @@ public class ChessWordsGame : MainGameScript
         // up straight across.
         do
         {
-            SetLeftWords();
+            SetRightWords();
         }
         while (IsLiniear());
 
@@ -148,21 +148,21 @@ public class ChessWordsGame : MainGameScript
         StartCoroutine(DisplayWords());
     }
 
-    void SetLeftWords()
+    void SetRightWords()
     {
-        LeftIndexes.Clear();
+        ShownRightIndexes.Clear();
 
         for(int i=0; i<RightWordsSequence.Length; i++)
         {
             LeftIndex = LeftWordsRnd.getRandom();
             RightWordsSequence[i].setCurrentChildIndex(RightWordsIndex[LeftIndex]);
-            LeftIndexes.Add(RightWordsIndex[LeftIndex]);
+            ShownRightIndexes.Add(RightWordsIndex[LeftIndex]);
         }
     }
 
     bool IsLiniear()
     {
-        return RightWordsIndex.SequenceEqual(LeftIndexes);
+        return RightWordsIndex.SequenceEqual(ShownRightIndexes);
     }
 
     /// <summary>
@@ -184,9 +184,8 @@ public class ChessWordsGame : MainGameScript
         DoStep();
     }
 
-    public static bool IsEven(int value)
+    public static bool IsOdd(int value)
     {
-        // Returns true for odd values, whatever the name says.
         return value % 2 != 0;
     }
     private void DoStep()
