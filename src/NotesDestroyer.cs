@@ -6,21 +6,21 @@ using UnityEngine;
 /// </summary>
 public class NotesDestroyer : MonoBehaviour
 {
-    private float x;
+    private float duration;
 
     // Start is called before the first frame update
     void Start()
     {
         // A random duration of 5 to 8 seconds, shared by the rise and the shake, so notes move at
         // different speeds.
-        x = Random.Range(5f, 8f);
+        duration = Random.Range(5f, 8f);
         MoveThisNote();
     }
 
     private void MoveThisNote()
     {
-        transform.DOMoveY(7, x);
-        transform.DOShakeRotation(x, 25, 2, 90, true, ShakeRandomnessMode.Full);
+        transform.DOMoveY(7, duration);
+        transform.DOShakeRotation(duration, 25, 2, 90, true, ShakeRandomnessMode.Full);
     }
 
     // Update is called once per frame

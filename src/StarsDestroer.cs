@@ -6,13 +6,13 @@ using UnityEngine;
 /// </summary>
 public class StarsDestroer : MonoBehaviour
 {
-    private float x;
+    private float duration;
     private float startX;
 
     // Start is called before the first frame update
     void Start()
     {
-        x = Random.Range(0.3f, 0.9f);
+        duration = Random.Range(0.3f, 0.9f);
         startX = transform.position.x;
         DoZigZagAnim();
     }
@@ -29,12 +29,11 @@ public class StarsDestroer : MonoBehaviour
 
     void DoZigZagAnim()
     {
-        // The names are swapped, since "left" is actually the larger x. The sway goes right first,
-        // then left.
-        var left = startX + 0.5f;
-        var right = startX - 0.5f;
+        // The sway goes right first, then left.
+        var right = startX + 0.5f;
+        var left = startX - 0.5f;
 
-        transform.DOMoveX(left, x).SetEase(Ease.Linear).OnComplete(
-            () => transform.DOMoveX(right, x).SetEase(Ease.Linear).OnComplete(DoZigZagAnim));
+        transform.DOMoveX(right, duration).SetEase(Ease.Linear).OnComplete(
+            () => transform.DOMoveX(left, duration).SetEase(Ease.Linear).OnComplete(DoZigZagAnim));
     }
 }

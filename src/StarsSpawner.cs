@@ -16,10 +16,10 @@ public class StarsSpawner : MonoBehaviour
     // Start is called before the first frame update
     void Start()
     {
-        StartCoroutine(SpawnStarts());
+        StartCoroutine(SpawnStars());
     }
 
-    IEnumerator SpawnStarts()
+    IEnumerator SpawnStars()
     {
         yield return new WaitForSeconds(0.5f);
 
