@@ -32,10 +32,10 @@ public class BuildWordPairs : MainGameScript
     public bool canClick;
 
     //random where we get what word to build
-    private Randomizer rndLetter;
+    private Randomizer rndWord;
 
-    //letter clicked index
-    private int letterClickedIndex;
+    //index of the word asked
+    private int wordIndex;
 
     //if the word match is made and we are sure regardless of the kid's input
     private bool canOkButtonsClick = true;
@@ -91,8 +91,7 @@ public class BuildWordPairs : MainGameScript
 
         this.eraser.GetOrAddComponent<MouseEventSystem>().MouseEvent += EraserClicked;
 
-        // Randomizer setting true here, while the owl game uses false.
-        this.rndLetter = new Randomizer(words, true);
+        this.rndWord = new Randomizer(words, true);
 
         PutQ();
 
@@ -110,7 +109,7 @@ public class BuildWordPairs : MainGameScript
     {
         this.canPlaySound = false;
         // Plays the sound at the question index, so sounds must line up with words.
-        playingSound = sManager.Play(soundFXClips[letterClickedIndex]);
+        playingSound = sManager.Play(soundFXClips[wordIndex]);
         yield return new WaitForSeconds(playingSound.Length);
         this.canPlaySound = true;
     }
@@ -229,7 +228,7 @@ public class BuildWordPairs : MainGameScript
                 else
                 {
                     Debug.Log("WORD MATCH DONE, LOAD NEXT WORDS");
-                    this.words[letterClickedIndex].SetActive(false);
+                    this.words[wordIndex].SetActive(false);
                     this.PutQ();
                 }
                 
@@ -255,7 +254,7 @@ public class BuildWordPairs : MainGameScript
         bool isGood = true;
         string builtedWord = "";
         // With no '-' in the name, correctWord has one entry and checking the second word throws.
-        string[] correctWord = words[letterClickedIndex].name.Split('-');
+        string[] correctWord = words[wordIndex].name.Split('-');
         string correctWordSingle = "";
         List<GameObject> activeList;
         if (isFirstWordActive)
@@ -306,16 +305,16 @@ public class BuildWordPairs : MainGameScript
 
         this.okButtons[0].SetActive(true);
         this.okButtons[1].SetActive(false);
-        this.letterClickedIndex = this.rndLetter.getRandom(false);
-        this.words[letterClickedIndex].SetActive(true);
+        this.wordIndex = this.rndWord.getRandom(false);
+        this.words[wordIndex].SetActive(true);
 
         firstWordLetters = new List<GameObject>();
-        foreach (Transform g in this.wordParts[letterClickedIndex][0].transform)
+        foreach (Transform g in this.wordParts[wordIndex][0].transform)
         {
             firstWordLetters.Add(g.gameObject);
         }
         secondWordLetters = new List<GameObject>();
-        foreach (Transform g in this.wordParts[letterClickedIndex][1].transform)
+        foreach (Transform g in this.wordParts[wordIndex][1].transform)
         {
             secondWordLetters.Add(g.gameObject);
         }
@@ -324,7 +323,7 @@ public class BuildWordPairs : MainGameScript
         // Only the first slot starts visible; LeterClicked shows each next one.
         firstWordLetters[letterAskedIndex].SetActive(true);
 
-        Debug.Log("Words asked: " + words[letterClickedIndex].name);
+        Debug.Log("Words asked: " + words[wordIndex].name);
 
         //say the sound of the selected object
         StartCoroutine(SaySound());
