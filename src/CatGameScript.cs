@@ -47,11 +47,11 @@ public class CatGameScript : MainGameScript
         Ball = Level.CurrentChild.transform.GetChild(0).gameObject;
         // A handler is added to each level's ball as that level starts; each level uses its own
         // child ball.
-        Ball.GetOrAddComponent<ColliderEventSystem>().ColliderEntered += BallTriggerEntered;
+        Ball.GetOrAddComponent<ColliderEventSystem>().ColliderEntered += BallColliderEntered;
         BlackScreen.GetComponent<SpriteRenderer>().DOFade(0, 0.2f).SetDelay(0.5f);
         canClick = true; 
     }
-    void BallTriggerEntered(ColliderEventSystem eventTarget, Collider2D other)
+    void BallColliderEntered(ColliderEventSystem eventTarget, Collider2D other)
     {
         if (isEnd) return;
         // Only counts while the button is held, so a still ball can touch cats freely.
