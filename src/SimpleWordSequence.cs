@@ -154,7 +154,7 @@ public class SimpleWordSequence : MainGameScript
             // does not matter.
             if (MushRoomsSelected)
             {
-                DoGoodAnswer();
+                CheckAnswer();
             }
 
         }
@@ -174,7 +174,7 @@ public class SimpleWordSequence : MainGameScript
 
             if (BusheSelected)
             {
-                DoGoodAnswer();
+                CheckAnswer();
             }
         }
 
@@ -195,7 +195,7 @@ public class SimpleWordSequence : MainGameScript
 
     }
 
-    void DoGoodAnswer()
+    void CheckAnswer()
     {
         CheckLetterEquality();
 
