@@ -155,9 +155,9 @@ public class WordsAndMusicalNotesGame : MainGameScript
             {
                 if(!ThisWordIndex.Contains(i))
                 {
-                    // v counts single-gap words placed in this round, so only the first one draws
-                    // from RandomWord and every later one draws from RandomWord_1.
-                    if(v == 0)
+                    // singleGapWords counts the single-gap words placed in this round, so only the
+                    // first one draws from RandomWord and every later one draws from RandomWord_1.
+                    if(singleGapWords == 0)
                     {
                         Words[i].setCurrentChildIndex(RandomWord.getRandom(false));
                     }
@@ -166,7 +166,7 @@ public class WordsAndMusicalNotesGame : MainGameScript
                         Words[i].setCurrentChildIndex(RandomWord_1.getRandom(false));
                     }
 
-                    v++;
+                    singleGapWords++;
 
 
                     Words[i].CurrentChild.GetOrAddComponent<MouseEventSystem>().MouseEvent += SingleWordClicked;
@@ -589,7 +589,7 @@ public class WordsAndMusicalNotesGame : MainGameScript
         lastWordTarget = target;
     }
 
-    int v;
+    int singleGapWords;
 
     private bool HasFirstClick = true;
 
