@@ -223,8 +223,8 @@ public class MazeRunner : MonoBehaviour {
 		Instantiate(goodEffectPrefab, Vector3.zero, Quaternion.identity).ParticleSystemDone += GoodEffectDone;
 	}
 
-	private void RotateRockarel(Vector3 newRotation){
-		Vector3 direction = newRotation - this.rockarel.position;
+	private void RotateRockarel(Vector3 target){
+		Vector3 direction = target - this.rockarel.position;
 		// Converts the direction to degrees, minus 90, so a sprite facing up points along the
 		// move; moving right gives -90.
 		Quaternion rotation = Quaternion.AngleAxis(Mathf.Atan2(direction.y, direction.x) * Mathf.Rad2Deg - 90, Vector3.forward);
