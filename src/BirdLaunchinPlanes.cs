@@ -120,10 +120,10 @@ public class BirdLaunchinPlanes : MainGameScript
             obj.GetComponent<Rigidbody2D>().isKinematic = true;
             obj.transform.localScale = new Vector3(-1, 1, 1);
             obj.GetComponent<CircleCollider2D>().isTrigger = true;
-            ObjectSequence currentPlane = obj.GetComponent<ObjectSequence>();
-            currentPlane.setCurrentChildIndex(Random.Range(0, currentPlane.children.Length));
+            ObjectSequence rowPlane = obj.GetComponent<ObjectSequence>();
+            rowPlane.setCurrentChildIndex(Random.Range(0, rowPlane.children.Length));
 
-            staticPlanesList.Add(currentPlane);
+            staticPlanesList.Add(rowPlane);
         }
 
         canClick = false;
