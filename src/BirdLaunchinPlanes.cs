@@ -331,7 +331,7 @@ public class BirdLaunchinPlanes : MainGameScript
                 isEnd = true;
                 canClick = false;
                 sManager.Play(goodFXClip);
-                progressBarFill.localScale = new Vector3(1, 1, 1);
+                progressBarFill.localScale = Vector3.one;
                 // The win is signalled in GoodEffectDone, once the effect finishes, not here.
                 var goodEffect = Instantiate(goodEffectPrefab, Vector3.zero, Quaternion.identity);
                 goodEffect.ParticleSystemDone += GoodEffectDone;

@@ -14,7 +14,7 @@ public class BounceTowardPlayer : MonoBehaviour
 
     void Start()
     {
-        bottomLeft = Camera.main.ScreenToWorldPoint(new Vector2(0, 0));
+        bottomLeft = Camera.main.ScreenToWorldPoint(Vector2.zero);
         topRight = Camera.main.ScreenToWorldPoint(new Vector2(Screen.width, Screen.height));
 
         direction = Vector2.one.normalized;

@@ -144,7 +144,7 @@ public class MissingLetterGame : MainGameScript
                         .SetDelay(2)
                         .OnComplete(()=> {
 
-                        Panou.transform.DORotate(new Vector3(0, 0, 0), 0.5f)
+                        Panou.transform.DORotate(Vector3.zero, 0.5f)
                         .SetEase(Ease.OutBounce)
                         .OnComplete(() => {
                             DoStart();
